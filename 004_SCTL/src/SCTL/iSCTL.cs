@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace SCTL
+{
+	public partial class iSCTL : IDisposable
+	{
+		// Safe configurator
+		unsafe protected CSafeConfigurator* m_pSCTL;
+
+		unsafe protected byte* m_pucExchangeBuffer;
+
+		protected int m_modelLock;
+		protected bool m_bShowMsgBox;
+		protected string m_strConfigPath;
+		protected object m_ptSSCript;
+		protected bool m_bSScriptCheck;
+
+		private void ReleaseAll()
+		{
+			tu();
+		}
+
+		/// <summary>
+		/// Calculate the MD5 hash of the data as a hexadecimal string
+		/// </summary>
+		protected string SCTL_CalculateMD5Hash(byte[] abData)
+		{
+			int iIndex;
+			System.Text.StringBuilder pHash;
+			System.Security.Cryptography.MD5 Hash = null;
+			byte[] pData = null;
+			pHash = null;
+
+			// Hash the byte array
+			Hash = System.Security.Cryptography.MD5.Create();
+
+			// Calculate
+			pData = Hash.ComputeHash(abData);
+
+			// Create a new Stringbuilder to collect the bytes
+			// and create a string.
+			pHash = new System.Text.StringBuilder();
+
+			// Loop through each byte of the hashed data 
+			// and format each one as a hexadecimal string.
+			for (iIndex = 0; iIndex < pData.Length; iIndex++)
+			{
+				// The "x2" format keeps leading zeros, so 0x0A becomes "0a" and not "a".
+				pHash.Append(pData[iIndex].ToString("x2"));
+			}
+
+			// Return the hexadecimal string.
+			return pHash.ToString();
+		}
+
+		/// <summary>
+		/// Load dll version from assembly 
+		/// </summary>
+		public virtual E_SCTL_RET SCTL_GetVersionInfo(out string VersionInfo)
+		{
+			Assembly Assembly = null;
+
+			// Get current assembly
+			Assembly = Assembly.GetExecutingAssembly();
+
+			// Set version info
+			VersionInfo = Assembly.GetName().Version.ToString();
+
+			// Set return value
+			E_SCTL_RET eRtVal = E_SCTL_RET.SCTL_OK;
+
+			return eRtVal;
+		}
+
+		unsafe public void SCTL_GetLastErrorMessage(out string ErrorMessage)
+		{
+			// The message is read from the native message builder of the configurator, so m_pSCTL
+			// must be valid when this is called.
+			CMessageBuilder* pErrorMessageBuilder = Module1.nz(m_pSCTL);
+			ErrorMessage = Module1.ConvertString(Module1.ny(pErrorMessageBuilder));
+		}
+
+		public void SCTL_DisablePlausibilityCheck()
+		{
+			this.m_bSScriptCheck = false;
+		}
+
+		unsafe public float SCTL_GetFloatEpsilon()
+		{
+			// This default is returned only when no native configurator exists.
+			float fEps = 0.00001F;
+
+			if (m_pSCTL != null)
+			{
+				fEps = Module1.oa(m_pSCTL);
+			}
+
+			return fEps;
+		}
+
+		/// <summary>
+		/// Release unmanaged resources
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				// Dispose managed resources
+				ReleaseAll();
+			}
+			else
+			{
+				// Release unmanaged resources
+				tu();
+			}
+		}
+
+		/// <summary>
+		/// Release managed and unmanaged resources
+		/// </summary>
+		public void Dispose()
+		{
+			// Release managed and unmanaged resources
+			Dispose(true);
+			// Prevent GC from running the finalizer
+			GC.SuppressFinalize(this);
+		}
+	}
+}
