@@ -170,7 +170,7 @@ namespace SCTL
         }
     }
 
-    public partial class PasswordSctl : SctlBase
+    public partial class PasswordSctl : iSCTL
     {
         PasswordGenerator m_ptPwGen;
 

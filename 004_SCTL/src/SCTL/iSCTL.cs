@@ -60,7 +60,7 @@ namespace SCTL
 		/// <summary>
 		/// Load dll version from assembly 
 		/// </summary>
-		public virtual E_SCTL_RET SCTL_GetVersionInfo(out string VersionInfo)
+		public virtual E_SCTL_RET SCTL_GetVersionInfo(ref string VersionInfo)
 		{
 			Assembly Assembly = null;
 
@@ -76,7 +76,7 @@ namespace SCTL
 			return eRtVal;
 		}
 
-		unsafe public void SCTL_GetLastErrorMessage(out string ErrorMessage)
+		unsafe public void SCTL_GetLastErrorMessage(ref string ErrorMessage)
 		{
 			// The message is read from the native message builder of the configurator, so m_pSCTL
 			// must be valid when this is called.
