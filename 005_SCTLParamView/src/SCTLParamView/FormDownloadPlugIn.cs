@@ -426,7 +426,7 @@ namespace SCTLParamView
 							ExErrorCode exErrorCode = this.m_Host.SendSafeParameterContainer(bySafeContainer, out aucRecBuffer);
 							Cursor.Current = Cursors.Default;
 							this.m_tStopWatch.Stop();
-							if (exErrorCode == ExErrorCode.EC_OK)
+							if (exErrorCode == ExErrorCode.eOK)
 							{
 								CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoBytesSent, bySafeContainer.Length, this.m_tStopWatch.Elapsed.TotalMilliseconds));
 								this.toolStripStatusLabelDownload.Text = Strings.zInfoSendingFinished;

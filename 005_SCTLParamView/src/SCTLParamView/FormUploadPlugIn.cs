@@ -254,12 +254,12 @@ namespace SCTLParamView
                 Cursor.Current = Cursors.WaitCursor;
                 // The spin box is limited to 1..3, so the cast to uint always gets a positive
                 // whole number.
-                ExErrorCode nRet = m_Host.ReadFile((uint)numericUpDownDeviceIdent.Value, ref m_abyReceivedFile);
+                ExErrorCode nRet = m_Host.ReadFile((uint)numericUpDownDeviceIdent.Value, out m_abyReceivedFile);
                 Cursor.Current = Cursors.Default;
 
                 m_tStopWatch.Stop(); // profiling
 
-                if (nRet == ExErrorCode.OK)
+                if (nRet == ExErrorCode.eOK)
                 {
                     if ((m_abyReceivedFile != null) && (m_abyReceivedFile.Length > 0))
                     {
