@@ -36,7 +36,7 @@ namespace SCTLParamView
                 // open dialog window
                 String  strLoc = Assembly.GetExecutingAssembly().Location;
                 String strPath = Path.GetDirectoryName(strLoc);
-                strPath += "\\OSS.txt";
+                strPath = Path.Combine(strPath, "OSS.txt");
                 TextInfoBox form = new TextInfoBox(strPath);
                 form.ShowDialog();
                 form.Dispose();

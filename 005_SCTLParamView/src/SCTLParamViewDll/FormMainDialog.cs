@@ -293,7 +293,7 @@ namespace SCTLParamViewDll
                     {
                     }
                     // Add project name based on manufacturer
-                    m_strOutputPath += string.Format("\\{0}\\SCTL Parameter Viewer\\data", m_strManufacturer);
+                    m_strOutputPath = Path.Combine(m_strOutputPath, m_strManufacturer, "SCTL Parameter Viewer", "data");
                     // Create the directory
                     Directory.CreateDirectory(m_strOutputPath);
                     // Keep the path for the session
@@ -482,7 +482,7 @@ namespace SCTLParamViewDll
                     if (ProjectFileName.Length > 0)
                     {
                         // let us see if there is an existing project file and load it
-                        strReg = string.Format("{0}\\{1}.{2}", m_strOutputPath, ProjectFileName, m_strProjectFileExt);
+                        strReg = Path.Combine(m_strOutputPath, string.Format("{0}.{1}", ProjectFileName, m_strProjectFileExt));
                         strReg = strReg.Replace("\\\\", "\\");
                         m_strSaveProjFileName = ProjectFileName;
                         m_strDefaultProjectFileName = ProjectFileName;
@@ -646,7 +646,7 @@ namespace SCTLParamViewDll
                 }
             }
             m_strInputPath = strConfigPath;
-            m_strIniFilePath = m_strInputPath + "\\SCTL.INI";
+            m_strIniFilePath = Path.Combine(m_strInputPath, "SCTL.INI");
             m_strIniFilePath = m_strIniFilePath.Replace("\\\\", "\\");
             m_strIniFilePath = m_strIniFilePath.Replace("\"\\", "\\");
             m_IniFile = new IniFile(m_strIniFilePath);
@@ -2408,7 +2408,7 @@ namespace SCTLParamViewDll
                 m_dlgParamDetails.Hide();
                 if (!m_dlgParamDetails.GetHideState())
                 {
-                    string strHelpURL = string.Format("{0}\\html\\{1}.html", m_strInputPath, strGroupName);
+                    string strHelpURL = Path.Combine(m_strInputPath, "html", strGroupName + ".html");
                     if (File.Exists(strHelpURL))
                     {
                         // Automatically assign the prefix the selected parameter group
