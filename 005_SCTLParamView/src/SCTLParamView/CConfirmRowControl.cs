@@ -211,7 +211,7 @@ namespace SCTLParamView
         protected override void addEventHandler()
         {
             m_evhCheck = new EventHandler(checkBox_Checked);
-            if (m_Accepted != null) m_Accepted.CheckStateChanged += m_evhCheck;
+            if (m_Accepted != null) m_Accepted.CheckedChanged += m_evhCheck;
         }
 
         public T getActValue()

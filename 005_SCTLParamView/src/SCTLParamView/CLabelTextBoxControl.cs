@@ -301,7 +301,7 @@ namespace SCTLParamView
 
       this.m_evhCheck = new EventHandler(this.checkBox_Checked);
       if (m_Accepted != null)
-        m_Accepted.CheckStateChanged += this.m_evhCheck;
+        m_Accepted.CheckedChanged += this.m_evhCheck;
     }
 
     public T getActValue()
