@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using SCTL;
 
 /// <summary>
@@ -21,8 +22,9 @@ public sealed class Shipped : IDisposable
         Directory.CreateDirectory(Output);
         foreach (string strFile in Directory.GetFiles(ConfigFolder))
             File.Copy(strFile, Path.Combine(Config, Path.GetFileName(strFile)));
-        if (strSwitches != null)
-            File.AppendAllText(Path.Combine(Config, "SCTL.INI"), "\n[SAFE_CONTAINER]\n" + strSwitches.Replace(";", "\n") + "\n");
+        string strIni = Path.Combine(Config, "SCTL.INI");
+        foreach (string strSwitch in (strSwitches ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            File.WriteAllText(strIni, Regex.Replace(File.ReadAllText(strIni), "(?m)^" + strSwitch.Split('=')[0] + "=.*$", strSwitch));
     }
 
     /// <summary>Initializes the engine and creates a project of module S1 with every value accepted.</summary>
