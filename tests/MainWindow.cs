@@ -59,6 +59,16 @@ public sealed class MainWindow : IDisposable
         m_queAnswers.Enqueue(f => Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick());
     }
 
+    /// <summary>Picks this file in the next file dialog that opens.</summary>
+    public void AnswerFile(string strPath)
+    {
+        Answer(f =>
+        {
+            Controls(f).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = strPath;
+            Controls(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        });
+    }
+
     /// <summary>Runs this on the next dialog that opens.</summary>
     public void Answer(Action<Form> tAction)
     {
@@ -72,7 +82,15 @@ public sealed class MainWindow : IDisposable
             if (m_queAnswers.Count == 0)
                 return;
             DialogTexts.Add(tDialog.Text + ": " + string.Join(" | ", Controls(tDialog).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
-            m_queAnswers.Dequeue()(tDialog);
+            try
+            {
+                m_queAnswers.Dequeue()(tDialog);
+            }
+            catch (Exception ex)
+            {
+                DialogTexts.Add("answer failed: " + ex.Message);
+                tDialog.Close();
+            }
         }
     }
 

@@ -2591,7 +2591,7 @@ namespace SCTLParamViewDll
             strSection = "LANGUAGE_" + strActLanguage;
             strActHelpFile = string.Format("{0}_{1}.chm", "SCTLParamView", strActLanguage);
             strActHelpFile = m_IniFile.GetString(strSection, "OnlineHelpFile", strActHelpFile);
-            strHelpPath = string.Format(@"{0}\{1}", GetInputPath(), strActHelpFile);
+            strHelpPath = Path.Combine(GetInputPath(), strActHelpFile);
             if (File.Exists(strHelpPath))
             {
                 try
