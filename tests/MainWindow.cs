@@ -21,6 +21,7 @@ public sealed class MainWindow : IDisposable
     public readonly FormMainDialog Form;
     public readonly List<string> DialogTexts = new List<string>();
     private readonly Queue<Action<Form>> m_queAnswers = new Queue<Action<Form>>();
+    private readonly HashSet<Form> m_setAnswered = new HashSet<Form>();
     private readonly Timer m_tTimer = new Timer { Interval = 50 };
 
     public MainWindow(string strSwitches = null, bool bNoLogin = true)
@@ -77,20 +78,26 @@ public sealed class MainWindow : IDisposable
 
     private void AnswerDialogs(object sender, EventArgs e)
     {
-        foreach (Form tDialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal && f.Visible).ToList())
+        foreach (Form tDialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal && f.Visible && !m_setAnswered.Contains(f)).ToList())
         {
             if (m_queAnswers.Count == 0)
                 return;
+            m_setAnswered.Add(tDialog);
             DialogTexts.Add(tDialog.Text + ": " + string.Join(" | ", Controls(tDialog).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
-            try
+            Action<Form> tAnswer = m_queAnswers.Dequeue();
+            // Answered outside the timer's tick, so that a dialog the answer opens is answered too.
+            tDialog.BeginInvoke((Action)(() =>
             {
-                m_queAnswers.Dequeue()(tDialog);
-            }
-            catch (Exception ex)
-            {
-                DialogTexts.Add("answer failed: " + ex.Message);
-                tDialog.Close();
-            }
+                try
+                {
+                    tAnswer(tDialog);
+                }
+                catch (Exception ex)
+                {
+                    DialogTexts.Add("answer failed: " + ex.Message);
+                    tDialog.Close();
+                }
+            }));
         }
     }
 

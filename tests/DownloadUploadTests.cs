@@ -1,0 +1,124 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SCTLParamView;
+using Xunit;
+
+public class DownloadUploadTests
+{
+    /// <summary>The main window with a host of the given axis and an exported container c.bin.</summary>
+    private static MainWindow WithHostAndContainer(int iAxis, out PlugInHost.PlugInHost tHost, out string strFile)
+    {
+        MainWindow tMain = new MainWindow();
+        tHost = new PlugInHost.PlugInHost(tMain.Files.Config) { Axis = iAxis };
+        tMain.Form.RegisterHost(tHost);
+        tMain.NewProject();
+        tMain.AcceptAll();
+        strFile = Path.Combine(tMain.Files.Output, "c.bin");
+        tMain.AnswerFile(strFile);
+        tMain.Click("exportSafeContainerMenuItem");
+        return tMain;
+    }
+
+    private static T OpenDialog<T>() where T : Form
+    {
+        MainWindow.Pump(100);
+        return Application.OpenForms.OfType<T>().Single();
+    }
+
+    private static string Status(Form tDialog)
+    {
+        return ((StatusStrip)tDialog.Controls.Find("statusStripDownload", true)[0]).Items[0].Text;
+    }
+
+    private static void Download(MainWindow tMain, PlugInHost.PlugInHost tHost, string strFile, int iPlugInAxis)
+    {
+        int iDriveAxis = tHost.Axis;
+        tHost.Axis = iPlugInAxis;
+        tHost.StartDownloadRequest();
+        FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
+        tMain.AnswerFile(strFile);
+        ((Button)dlgDownload.Controls.Find("btnLoadSafeContainer", true)[0]).PerformClick();
+        tHost.Axis = iDriveAxis;
+        ((Button)dlgDownload.Controls.Find("btnSendBytestream", true)[0]).PerformClick();
+    }
+
+    [Fact]
+    public void DownloadToTheHostMatchesTheCrc()
+    {
+        PlugInHost.PlugInHost tHost;
+        string strFile;
+        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        {
+            Download(tMain, tHost, strFile, 1);
+            FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
+            Assert.Equal("CRC match. Data can be sent to host.", Status(dlgDownload));
+            Assert.Equal(dlgDownload.Controls.Find("txtExpectedCRC", true)[0].Text, dlgDownload.Controls.Find("txtReceivedCRC", true)[0].Text);
+            dlgDownload.Close();
+        }
+    }
+
+    [Fact]
+    public void DownloadToADriveOfAnotherAxisIsAMismatch()
+    {
+        PlugInHost.PlugInHost tHost;
+        string strFile;
+        using (MainWindow tMain = WithHostAndContainer(2, out tHost, out strFile))
+        {
+            Download(tMain, tHost, strFile, 1);
+            FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
+            Assert.Equal("CRC mismatch detected! Device has wrong axis 2", Status(dlgDownload));
+            tMain.Answer("OK");
+            dlgDownload.Close();
+        }
+    }
+
+    [Fact]
+    public void UploadReadsTheDownloadedContainerBackOnlyForItsAxis()
+    {
+        PlugInHost.PlugInHost tHost;
+        string strFile;
+        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        {
+            Download(tMain, tHost, strFile, 1);
+            OpenDialog<FormDownloadPlugIn>().Close();
+            tHost.StartUploadRequest();
+            FormUploadPlugIn dlgUpload = OpenDialog<FormUploadPlugIn>();
+            ((NumericUpDown)dlgUpload.Controls.Find("numericUpDownDeviceIdent", true)[0]).Value = 1;
+            ((Button)dlgUpload.Controls.Find("btnReadFile", true)[0]).PerformClick();
+            Assert.Equal("Receive file finished.", Status(dlgUpload));
+            string strReceived = Path.Combine(tMain.Files.Output, "RECEIVED.bin");
+            tMain.AnswerFile(strReceived);
+            ((Button)dlgUpload.Controls.Find("btnSaveReceivedFile", true)[0]).PerformClick();
+            Assert.Equal(File.ReadAllBytes(strFile), File.ReadAllBytes(strReceived));
+
+            ((NumericUpDown)dlgUpload.Controls.Find("numericUpDownDeviceIdent", true)[0]).Value = 2;
+            tMain.Answer("OK");
+            ((Button)dlgUpload.Controls.Find("btnReadFile", true)[0]).PerformClick();
+            Assert.Equal("Receive file failed.", Status(dlgUpload));
+            dlgUpload.Close();
+        }
+    }
+
+    [Fact]
+    public void SerialDownloadDialogLoadsAContainerAndItsExpectedCrc()
+    {
+        PlugInHost.PlugInHost tHost;
+        string strFile;
+        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        {
+            string strExpected = null, strInfo = null;
+            tMain.Answer(f =>
+            {
+                tMain.AnswerFile(strFile);
+                ((Button)f.Controls.Find("btnLoadSafeContainer", true)[0]).PerformClick();
+                strExpected = f.Controls.Find("txtExpectedCRC", true)[0].Text;
+                strInfo = f.Controls.Find("richTextBoxBinary", true)[0].Text;
+                ((Button)f.Controls.Find("btnDone", true)[0]).PerformClick();
+            });
+            tMain.Click("downloadContainerMenuItem");
+            Assert.Equal("0x" + tMain.Project.m_CrcValues[0].ToString("X8"), strExpected);
+            Assert.Contains(tMain.Project.m_UUID, strInfo);
+        }
+    }
+}
