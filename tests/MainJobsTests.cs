@@ -78,9 +78,9 @@ public class ProjectFileJobsTests
         using (MainWindow tMain = new MainWindow())
         {
             tMain.NewProject();
-            tMain.Answer(f => { f.Controls.Find("textBoxDescription", true)[0].Text = "Renamed"; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); });
+            tMain.AnswerDescription("Renamed");
             tMain.Get<ToolStripMenuItem>("changeDescriptionToolStripMenuItem").PerformClick();
-            tMain.Answer(f => { f.Controls.Find("textBoxDescription", true)[0].Text = "SN-0815"; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); });
+            tMain.AnswerDescription("SN-0815");
             tMain.Get<ToolStripMenuItem>("setSerialNumberToolStripMenuItem").PerformClick();
             MainWindow.Pump(200);
             Assert.Equal("Renamed|SN-0815", tMain.Project.m_Description + "|" + tMain.Project.m_SerialNumber);

@@ -60,6 +60,12 @@ public sealed class MainWindow : IDisposable
         m_queAnswers.Enqueue(f => Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick());
     }
 
+    /// <summary>Types this into the next project dialog (description or serial number) and presses OK.</summary>
+    public void AnswerDescription(string strText)
+    {
+        Answer(f => { f.Controls.Find("textBoxDescription", true)[0].Text = strText; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); });
+    }
+
     /// <summary>Picks this file in the next file dialog that opens.</summary>
     public void AnswerFile(string strPath)
     {
@@ -161,7 +167,7 @@ public sealed class MainWindow : IDisposable
     public void NewProject(string strModule = "Safety Module S1", string strDescription = "Test project")
     {
         CheckModule(strModule);
-        Answer(f => { f.Controls.Find("textBoxDescription", true)[0].Text = strDescription; Controls(f).OfType<Button>().First(b => b.Text == "OK").PerformClick(); });
+        AnswerDescription(strDescription);
         Click("newToolStripMenuItem");
         ShowGroup("01_Basic");
     }
