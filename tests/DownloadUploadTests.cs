@@ -12,11 +12,7 @@ public class DownloadUploadTests
         MainWindow tMain = new MainWindow();
         tHost = new PlugInHost.PlugInHost(tMain.Files.Config) { Axis = iAxis };
         tMain.Form.RegisterHost(tHost);
-        tMain.NewProject();
-        tMain.AcceptAll();
-        strFile = Path.Combine(tMain.Files.Output, "c.bin");
-        tMain.AnswerFile(strFile);
-        tMain.Click("exportSafeContainerMenuItem");
+        strFile = tMain.ExportContainer();
         return tMain;
     }
 

@@ -111,11 +111,7 @@ public class ContainerJobsTests
     {
         using (MainWindow tMain = new MainWindow())
         {
-            tMain.NewProject();
-            tMain.AcceptAll();
-            string strFile = Path.Combine(tMain.Files.Output, "c.bin");
-            tMain.AnswerFile(strFile);
-            tMain.Click("exportSafeContainerMenuItem");
+            string strFile = tMain.ExportContainer();
             byte[] abyFile = File.ReadAllBytes(strFile);
             Assert.Equal(tMain.Project.m_CrcValues[0], BitConverter.ToUInt32(abyFile, abyFile.Length - 4));
             string strLog = tMain.Log;
@@ -140,11 +136,7 @@ public class ContainerJobsTests
     {
         using (MainWindow tMain = new MainWindow())
         {
-            tMain.NewProject();
-            tMain.AcceptAll();
-            string strFile = Path.Combine(tMain.Files.Output, "c.bin");
-            tMain.AnswerFile(strFile);
-            tMain.Click("exportSafeContainerMenuItem");
+            string strFile = tMain.ExportContainer();
             tMain.Answer("No");
             tMain.Answer("No");
             int iPreviews = 0;

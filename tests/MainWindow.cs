@@ -172,6 +172,17 @@ public sealed class MainWindow : IDisposable
         ShowGroup("01_Basic");
     }
 
+    /// <summary>Creates a project, accepts every parameter and exports its safe container c.bin.</summary>
+    public string ExportContainer()
+    {
+        NewProject();
+        AcceptAll();
+        string strFile = Path.Combine(Files.Output, "c.bin");
+        AnswerFile(strFile);
+        Click("exportSafeContainerMenuItem");
+        return strFile;
+    }
+
     public void ShowGroup(string strGroup)
     {
         ((RadioButton)Get<FlowLayoutPanel>("groupBoxParam").Controls.Find(strGroup, false)[0]).Checked = true;
