@@ -97,24 +97,29 @@ public class DownloadUploadTests
     }
 
     [Fact]
-    public void SerialDownloadDialogLoadsAContainerAndItsExpectedCrc()
+    public void SerialDownloadDialogLoadsAContainerAndSurvivesAFailedConnect()
     {
         PlugInHost.PlugInHost tHost;
         string strFile;
         using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
         {
             string strExpected = null, strInfo = null;
+            bool bConnected = true;
             tMain.Answer(f =>
             {
                 tMain.AnswerFile(strFile);
                 ((Button)f.Controls.Find("btnLoadSafeContainer", true)[0]).PerformClick();
                 strExpected = f.Controls.Find("txtExpectedCRC", true)[0].Text;
                 strInfo = f.Controls.Find("richTextBoxBinary", true)[0].Text;
+                f.Controls.Find("txtIdentExpected", true)[0].Text = "01";
+                ((Button)f.Controls.Find("btnPortState", true)[0]).PerformClick();
+                bConnected = (string)f.Controls.Find("btnPortState", true)[0].Tag != "false" || !f.Visible;
                 ((Button)f.Controls.Find("btnDone", true)[0]).PerformClick();
             });
             tMain.Click("downloadContainerMenuItem");
             Assert.Equal("0x" + tMain.Project.m_CrcValues[0].ToString("X8"), strExpected);
             Assert.Contains(tMain.Project.m_UUID, strInfo);
+            Assert.False(bConnected);
         }
     }
 }

@@ -87,6 +87,29 @@ public class ProjectFileJobsTests
             Assert.Contains("SN-0815", tMain.Get<RichTextBox>("richTextBoxProject").Text);
         }
     }
+
+    [Fact]
+    public void CloseAsksToSaveAChangedDescription()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            tMain.NewProject();
+            tMain.AcceptAll();
+            string strFile = Path.Combine(tMain.Files.Output, "d.sctl");
+            tMain.AnswerFile(strFile);
+            tMain.Click("saveAsToolStripMenuItem");
+            tMain.Click("closeProjectMenuItem");
+            tMain.AnswerFile(strFile);
+            tMain.Click("openToolStripMenuItem");
+            tMain.AnswerDescription("Renamed");
+            tMain.Get<ToolStripMenuItem>("changeDescriptionToolStripMenuItem").PerformClick();
+            tMain.Answer("Yes");
+            tMain.Click("closeProjectMenuItem");
+            Assert.Null(tMain.Project);
+            Assert.Contains(tMain.DialogTexts, t => t.StartsWith("Close Project"));
+            Assert.Contains("Renamed", File.ReadAllText(strFile));
+        }
+    }
 }
 
 public class ContainerJobsTests
@@ -173,15 +196,19 @@ public class WindowJobsTests
     }
 
     [Fact]
-    public void LoginAgainWithTheStoredPassword()
+    public void LoginAgainWithTheStoredPasswordAfterACancelledOne()
     {
         using (MainWindow tMain = new MainWindow())
         {
+            tMain.Answer("Cancel");
+            tMain.Call("loginSafety");
+            Assert.False(tMain.Get<ToolStripMenuItem>("removeSafeContainerFileMenuItem").Enabled);
             Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\TalveVio\SCTLParamViewDll", "Safety Password", new SCTL.iSCTL().SCTL_EncryptToAsciiHex("secret2"));
             tMain.Answer(f => { f.Controls.Find("textBoxPassword", true)[0].Text = "secret2"; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); });
             tMain.Call("loginSafety");
             Assert.Equal("secret2", tMain.Get<string>("m_strSafetyPassword"));
             Assert.True(tMain.Get<ToolStripMenuItem>("exportSafeContainerMenuItem").Enabled);
+            Assert.True(tMain.Get<ToolStripMenuItem>("removeSafeContainerFileMenuItem").Enabled);
         }
     }
 

@@ -736,21 +736,22 @@ namespace SCTLParamView
              // First check whether port is open, if it is, close it.
             if ((string)btnPortState.Tag == "false")
             {
-                this.serialPortDevice.PortName = cboPorts.Text;
-                this.serialPortDevice.BaudRate = Convert.ToInt32(cboBaudRate.Text);
-                this.serialPortDevice.DataBits = (int)Convert.ToInt16(cboDataBits.Text);
-                this.serialPortDevice.StopBits = (StopBits)Enum.Parse(typeof(StopBits), cboStopBits.Text);
-                this.serialPortDevice.Handshake = (System.IO.Ports.Handshake)Enum.Parse(typeof(System.IO.Ports.Handshake), cboHandShaking.Text);
-                this.serialPortDevice.Parity = (System.IO.Ports.Parity)Enum.Parse(typeof(System.IO.Ports.Parity), cboParity.Text);
-                // A threshold of 1 raises DataReceived for every byte, which lets the acknowledge
-                // and ident matches react at once.
-                this.serialPortDevice.ReceivedBytesThreshold = 1;
                 m_iBytesSendStream = 0;
 
-                // Errors from opening the port, such as a port that is busy or missing, are only
-                // logged. The button state stays disconnected.
+                // Errors from setting up and opening the port, such as a port that is busy or
+                // missing, are only logged. The button state stays disconnected.
                 try
                 {
+                    this.serialPortDevice.PortName = cboPorts.Text;
+                    this.serialPortDevice.BaudRate = Convert.ToInt32(cboBaudRate.Text);
+                    this.serialPortDevice.DataBits = (int)Convert.ToInt16(cboDataBits.Text);
+                    this.serialPortDevice.StopBits = (StopBits)Enum.Parse(typeof(StopBits), cboStopBits.Text);
+                    this.serialPortDevice.Handshake = (System.IO.Ports.Handshake)Enum.Parse(typeof(System.IO.Ports.Handshake), cboHandShaking.Text);
+                    this.serialPortDevice.Parity = (System.IO.Ports.Parity)Enum.Parse(typeof(System.IO.Ports.Parity), cboParity.Text);
+                    // A threshold of 1 raises DataReceived for every byte, which lets the acknowledge
+                    // and ident matches react at once.
+                    this.serialPortDevice.ReceivedBytesThreshold = 1;
+
                     // Open port
                     serialPortDevice.Open();
 

@@ -1371,6 +1371,7 @@ namespace SCTLParamViewDll
                             logMessage(eErrorType.INF, string.Format(Properties.Strings.WritingProjectFileDone, m_strSaveProjFileName));
                             checkUncommittedChanges();
                             m_bParameterModified = false;
+                            m_bProjectModified = false;
                         }
                         else
                         {
@@ -1493,6 +1494,7 @@ namespace SCTLParamViewDll
                             logMessage(eErrorType.INF, string.Format(Properties.Strings.WritingProjectFileDone, m_strSaveProjFileName));
                             checkUncommittedChanges();
                             m_bParameterModified = false;
+                            m_bProjectModified = false;
                         }
                         else
                         {
@@ -2707,6 +2709,7 @@ namespace SCTLParamViewDll
                     strProject = dlgInput.m_strDescription;
                     if (m_SctlDll.SCTL_ChangeProjectName(m_tProject, strProject) == E_SCTL_RET.OK)
                     {
+                        m_bProjectModified = true;
                         UpdateProjectInfo(m_strSaveProjFileName);
                     }
                 }
@@ -2730,6 +2733,7 @@ namespace SCTLParamViewDll
                     {
                         // Change without active control will not be seen here
                         m_tProject.m_SerialNumber = strSerial;
+                        m_bProjectModified = true;
                         UpdateProjectInfo(m_strSaveProjFileName);
                     }
                 }
@@ -2787,6 +2791,7 @@ namespace SCTLParamViewDll
             {
                 // Show the export menu item if the user is qualified
                 exportSafeContainerMenuItem.Enabled = true;
+                removeSafeContainerFileMenuItem.Enabled = true;
                 tsbDeviceExport.Enabled = true;
                 logMessage(eErrorType.INF, Properties.Strings.PasswordVerifiedFullAccess);
             }
