@@ -6,11 +6,11 @@ using Xunit;
 
 public class DownloadUploadTests
 {
-    /// <summary>The main window with a host of the given axis and an exported container c.bin.</summary>
-    private static MainWindow WithHostAndContainer(int iAxis, out PlugInHost.PlugInHost tHost, out string strFile)
+    /// <summary>The main window with a host of axis 1 and an exported container c.bin.</summary>
+    private static MainWindow WithHostAndContainer(out PlugInHost.PlugInHost tHost, out string strFile)
     {
         MainWindow tMain = new MainWindow();
-        tHost = new PlugInHost.PlugInHost(tMain.Files.Config) { Axis = iAxis };
+        tHost = new PlugInHost.PlugInHost(tMain.Files.Config);
         tMain.Form.RegisterHost(tHost);
         strFile = tMain.ExportContainer();
         return tMain;
@@ -27,15 +27,12 @@ public class DownloadUploadTests
         return ((StatusStrip)tDialog.Controls.Find("statusStripDownload", true)[0]).Items[0].Text;
     }
 
-    private static void Download(MainWindow tMain, PlugInHost.PlugInHost tHost, string strFile, int iPlugInAxis)
+    private static void Download(MainWindow tMain, PlugInHost.PlugInHost tHost, string strFile)
     {
-        int iDriveAxis = tHost.Axis;
-        tHost.Axis = iPlugInAxis;
         tHost.StartDownloadRequest();
         FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
         tMain.AnswerFile(strFile);
         ((Button)dlgDownload.Controls.Find("btnLoadSafeContainer", true)[0]).PerformClick();
-        tHost.Axis = iDriveAxis;
         ((Button)dlgDownload.Controls.Find("btnSendBytestream", true)[0]).PerformClick();
     }
 
@@ -44,9 +41,9 @@ public class DownloadUploadTests
     {
         PlugInHost.PlugInHost tHost;
         string strFile;
-        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        using (MainWindow tMain = WithHostAndContainer(out tHost, out strFile))
         {
-            Download(tMain, tHost, strFile, 1);
+            Download(tMain, tHost, strFile);
             FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
             Assert.Equal("CRC match. Data can be sent to host.", Status(dlgDownload));
             Assert.Equal(dlgDownload.Controls.Find("txtExpectedCRC", true)[0].Text, dlgDownload.Controls.Find("txtReceivedCRC", true)[0].Text);
@@ -55,15 +52,18 @@ public class DownloadUploadTests
     }
 
     [Fact]
-    public void DownloadToADriveOfAnotherAxisIsAMismatch()
+    public void DownloadOfAContainerWithAnAlteredByteIsAMismatch()
     {
         PlugInHost.PlugInHost tHost;
         string strFile;
-        using (MainWindow tMain = WithHostAndContainer(2, out tHost, out strFile))
+        using (MainWindow tMain = WithHostAndContainer(out tHost, out strFile))
         {
-            Download(tMain, tHost, strFile, 1);
+            byte[] abyFile = File.ReadAllBytes(strFile);
+            abyFile[abyFile.Length - 5] ^= 1;
+            File.WriteAllBytes(strFile, abyFile);
+            Download(tMain, tHost, strFile);
             FormDownloadPlugIn dlgDownload = OpenDialog<FormDownloadPlugIn>();
-            Assert.Equal("CRC mismatch detected! Device has wrong axis 2", Status(dlgDownload));
+            Assert.Equal("CRC mismatch detected! Unknown device axis.", Status(dlgDownload));
             tMain.Answer("OK");
             dlgDownload.Close();
         }
@@ -74,9 +74,9 @@ public class DownloadUploadTests
     {
         PlugInHost.PlugInHost tHost;
         string strFile;
-        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        using (MainWindow tMain = WithHostAndContainer(out tHost, out strFile))
         {
-            Download(tMain, tHost, strFile, 1);
+            Download(tMain, tHost, strFile);
             OpenDialog<FormDownloadPlugIn>().Close();
             tHost.StartUploadRequest();
             FormUploadPlugIn dlgUpload = OpenDialog<FormUploadPlugIn>();
@@ -101,7 +101,7 @@ public class DownloadUploadTests
     {
         PlugInHost.PlugInHost tHost;
         string strFile;
-        using (MainWindow tMain = WithHostAndContainer(1, out tHost, out strFile))
+        using (MainWindow tMain = WithHostAndContainer(out tHost, out strFile))
         {
             string strExpected = null, strInfo = null;
             bool bConnected = true;

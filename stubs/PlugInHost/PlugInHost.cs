@@ -40,7 +40,8 @@ namespace PlugInHost
 
         /// <summary>
         /// The container ends with its own CRC and the axis CRC appended by the download dialog. The
-        /// drive answers with the CRC over its axis, continued from the complement of the container
+        /// drive computes the CRC over the parameter data it received, with the [SAFE_CONTAINER] CRC
+        /// settings, and answers with the CRC over its axis, continued from the complement of that
         /// CRC, big-endian, after ReceiveOffsetCRC filler bytes.
         /// </summary>
         public ExErrorCode SendSafeParameterContainer(byte[] au8SafeParameterContainer, out byte[] au8MirroredCRC)
@@ -48,19 +49,20 @@ namespace PlugInHost
             au8MirroredCRC = null;
             if (au8SafeParameterContainer == null || au8SafeParameterContainer.Length < 8)
                 return ExErrorCode.eInvalidParam;
-            int iLength = au8SafeParameterContainer.Length;
-            uint uiContainerCrc = BitConverter.ToUInt32(au8SafeParameterContainer, iLength - 8);
+            byte[] abyContainer = new byte[au8SafeParameterContainer.Length - 4];
+            Array.Copy(au8SafeParameterContainer, abyContainer, abyContainer.Length);
+            byte[] abyPayload = new byte[abyContainer.Length - 4];
+            Array.Copy(abyContainer, abyPayload, abyPayload.Length);
             sys_crc32.CRC32_PARAMS tParams = new sys_crc32.CRC32_PARAMS();
             tParams.ucPolynomialType = (byte)m_IniFile.GetInt32("SAFE_CONTAINER", "PolynomialCCITT", 0);
             tParams.ucReflectIn = (byte)m_IniFile.GetInt32("SAFE_CONTAINER", "CRC32ReversedTable", 0);
             tParams.ucCalcDirection = sys_crc32.CRC32_FORWARD;
-            tParams.ulInit = ~uiContainerCrc;
+            tParams.ulInit = unchecked((uint)m_IniFile.GetInt32("SAFE_CONTAINER", "CRC32StartValue", 0));
+            tParams.ulInit = ~sys_crc32.CalculateCRC(tParams, abyPayload);
             uint uiMirrored = sys_crc32.CalculateCRC(tParams, new byte[] { (byte)Axis });
             au8MirroredCRC = new byte[m_IniFile.GetInt32("COMMON", "ReceiveOffsetCRC", 0) + 4];
             for (int i = 0; i < 4; i++)
                 au8MirroredCRC[au8MirroredCRC.Length - 4 + i] = (byte)(uiMirrored >> (24 - 8 * i));
-            byte[] abyContainer = new byte[iLength - 4];
-            Array.Copy(au8SafeParameterContainer, abyContainer, abyContainer.Length);
             m_dictReceived[(uint)Axis] = abyContainer;
             return ExErrorCode.eOK;
         }

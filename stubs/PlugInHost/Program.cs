@@ -16,7 +16,7 @@ namespace PlugInHost
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
-            string[] astrPaths = args.Where(a => !a.StartsWith("--")).ToArray();
+            string[] astrPaths = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || args[i - 1] != "--axis")).ToArray();
             int iAxisArgument = Array.IndexOf(args, "--axis");
             string strConfig = astrPaths.Length > 0 ? astrPaths[0] : "";
             PlugInHost tHost = new PlugInHost(strConfig);
