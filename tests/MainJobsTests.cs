@@ -256,6 +256,24 @@ public class WindowJobsTests
     }
 
     [Fact]
+    public void ControlHelpShowsItsTextItsPictureOrTheFallback()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            Form tPicture = null;
+            tMain.Answer("OK");
+            tMain.Answer(f => { tPicture = f; f.Close(); });
+            tMain.Answer("OK");
+            SCTLParamViewDll.FormMainDialog.ShowParameterHelp("treeViewDevices");
+            SCTLParamViewDll.FormMainDialog.ShowParameterHelp("richTextBoxProject");
+            SCTLParamViewDll.FormMainDialog.ShowParameterHelp("noSuchControl");
+            Assert.Contains("Check a module of a device", tMain.DialogTexts[0]);
+            Assert.IsType<SCTLParamView.PictureInfoBox>(tPicture);
+            Assert.Contains("No help for control noSuchControl", tMain.DialogTexts[2]);
+        }
+    }
+
+    [Fact]
     public void LogCopyClearAndSave()
     {
         using (MainWindow tMain = new MainWindow())

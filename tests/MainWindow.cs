@@ -89,7 +89,9 @@ public sealed class MainWindow : IDisposable
             if (m_queAnswers.Count == 0)
                 return;
             m_setAnswered.Add(tDialog);
-            DialogTexts.Add(tDialog.Text + ": " + string.Join(" | ", Controls(tDialog).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
+            // Mono's message box draws its text itself and keeps it in the field msgbox_text.
+            object oMessage = tDialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(tDialog);
+            DialogTexts.Add(tDialog.Text + ": " + string.Join(" | ", new[] { oMessage as string }.Concat(Controls(tDialog).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text))));
             Action<Form> tAnswer = m_queAnswers.Dequeue();
             // Answered outside the timer's tick, so that a dialog the answer opens is answered too.
             tDialog.BeginInvoke((Action)(() =>

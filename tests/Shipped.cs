@@ -20,8 +20,10 @@ public sealed class Shipped : IDisposable
         Output = Path.Combine(Folder, "output");
         Directory.CreateDirectory(Config);
         Directory.CreateDirectory(Output);
-        foreach (string strFile in Directory.GetFiles(ConfigFolder))
-            File.Copy(strFile, Path.Combine(Config, Path.GetFileName(strFile)));
+        foreach (string strFolder in Directory.GetDirectories(ConfigFolder))
+            Directory.CreateDirectory(Path.Combine(Config, Path.GetFileName(strFolder)));
+        foreach (string strFile in Directory.GetFiles(ConfigFolder, "*", SearchOption.AllDirectories))
+            File.Copy(strFile, Path.Combine(Config, strFile.Substring(ConfigFolder.Length + 1)));
         string strIni = Path.Combine(Config, "SCTL.INI");
         foreach (string strSwitch in (strSwitches ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             File.WriteAllText(strIni, Regex.Replace(File.ReadAllText(strIni), "(?m)^" + strSwitch.Split('=')[0] + "=.*$", strSwitch));

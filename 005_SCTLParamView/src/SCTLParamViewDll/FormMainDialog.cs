@@ -479,6 +479,8 @@ namespace SCTLParamViewDll
 
                 if (bSuccessInit)
                 {
+                    // Read the help texts of the controls
+                    ReadSctlHelpTexts("SCTL_HelpTexts.xml");
                     if (ProjectFileName.Length > 0)
                     {
                         // let us see if there is an existing project file and load it
@@ -3170,7 +3172,7 @@ namespace SCTLParamViewDll
 
         private void ReadSctlHelpTexts(string strFileName)
         {
-            string strFullName = GetInputPath() + "\\" + strFileName;
+            string strFullName = Path.Combine(GetInputPath(), strFileName);
 
             m_dictHelpDisplay = new Dictionary<string, HelpCtrlEntry>();
             // Initialize the Xml object to work with
@@ -3246,7 +3248,7 @@ namespace SCTLParamViewDll
                     // Instantiate Help-Form if necessary
                     try
                     {
-                        string strHelpURL = string.Format(@"{0}\html\{1}", s_mainDlg.GetInputPath(), oEntry.Display);
+                        string strHelpURL = Path.Combine(s_mainDlg.GetInputPath(), "html", oEntry.Display);
                         FormParamDetails oDlg = new FormParamDetails(s_mainDlg);
                         if (File.Exists(strHelpURL))
                         {
@@ -3282,7 +3284,7 @@ namespace SCTLParamViewDll
                     // Instantiate Help-Form if necessary
                     try
                     {
-                        string strHelpPicture = s_mainDlg.GetInputPath() + @"\Images\" + oEntry.Display;
+                        string strHelpPicture = Path.Combine(s_mainDlg.GetInputPath(), "Images", oEntry.Display);
                         PictureInfoBox dlgPic = new PictureInfoBox(strHelpPicture);
                         dlgPic.ShowDialog();
                         dlgPic.Dispose();
