@@ -212,15 +212,26 @@ public class WindowJobsTests
         }
     }
 
+    /// <summary>
+    /// The language asks for a restart and holds in a main window created anew on the same
+    /// configuration: its menu and its Strings messages follow it.
+    /// </summary>
     [Fact]
-    public void SwitchLanguageAsksForARestart()
+    public void SwitchedLanguageHoldsAfterTheRestart()
     {
         using (MainWindow tMain = new MainWindow())
         {
-            tMain.Answer("OK");
-            tMain.Click("germanToolStripMenuItem");
-            Assert.Equal("de", tMain.Get<string>("m_strActiveLanguage"));
-            Assert.True(tMain.Get<ToolStripMenuItem>("germanToolStripMenuItem").Checked);
+            foreach (string[] astrLanguage in new[] { new[] { "german", "&Datei", "Hersteller" }, new[] { "english", "&File", "Manufacturer" } })
+            {
+                tMain.Answer("OK");
+                tMain.Click(astrLanguage[0] + "ToolStripMenuItem");
+                using (SCTLParamViewDll.FormMainDialog tRestarted = new SCTLParamViewDll.FormMainDialog(tMain.Files.Config, tMain.Files.Output, ""))
+                {
+                    Assert.True(MainWindow.Get<ToolStripMenuItem>(tRestarted, astrLanguage[0] + "ToolStripMenuItem").Checked);
+                    Assert.Equal(astrLanguage[1], MainWindow.Get<ToolStripMenuItem>(tRestarted, "fileToolStripMenuItem").Text);
+                    Assert.Equal(astrLanguage[2], MainWindow.Get<TreeView>(tRestarted, "treeViewDevices").Nodes[0].ToolTipText);
+                }
+            }
         }
     }
 

@@ -121,7 +121,12 @@ public sealed class MainWindow : IDisposable
 
     public T Get<T>(string strField)
     {
-        return (T)typeof(FormMainDialog).GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+        return Get<T>(Form, strField);
+    }
+
+    public static T Get<T>(FormMainDialog tForm, string strField)
+    {
+        return (T)typeof(FormMainDialog).GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(tForm);
     }
 
     public object Call(string strMethod, params object[] aArgs)

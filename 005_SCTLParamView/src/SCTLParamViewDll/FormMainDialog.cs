@@ -688,6 +688,7 @@ namespace SCTLParamViewDll
                     if (m_SctlDll.SCTL_SelectLanguage(strLanguage.ToUpper()) == E_SCTL_RET.OK)
                     {
                         m_strActiveLanguage = strLanguage.ToLower();
+                        m_IniFile.WriteValue("COMMON", "SelectedLanguage", m_strActiveLanguage);
                         bSuccess = true;
                     }
                     else
