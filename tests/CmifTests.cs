@@ -42,11 +42,11 @@ public class CmifTests
     }
 
     [Fact]
-    public void LanguageCodesAreAcceptedWithoutResult()
+    public void SupportedLanguageCodeIsActivated()
     {
         using (iCMIF cmif = new iCMIF())
         {
-            Assert.False(cmif.CMIF_ActivateSelectedLanguage("DE"));
+            Assert.True(cmif.CMIF_ActivateSelectedLanguage("DE"));
             Assert.False(cmif.CMIF_ActivateSelectedLanguage("xx"));
         }
     }

@@ -238,6 +238,7 @@ namespace ASM7CMIF
                 this.m_usLanguageId = 1024;
             }
 
+            ret = (this.m_usLanguageId != 1024);
             return ret;
         }
 
