@@ -41,4 +41,34 @@ public class ContainerReaderTests
                 Assert.Equal(tProject.m_UUID + tProject.m_DataSetVersion, tRead.m_UUID + tRead.m_DataSetVersion);
         }
     }
+
+    /// <summary>Values shorter than a byte follow each other bit by bit, also across a byte.</summary>
+    [Fact]
+    public void BitPackedValuesAcrossAByteReadBack()
+    {
+        using (Shipped tShipped = new Shipped("GenerateParamID=0"))
+        {
+            string strDefinitions = Path.Combine(tShipped.Config, "SCTL_Definitions.xml");
+            string strParams = string.Concat(new[] { "A:5", "B:5", "C:6" }.Select((p, i) => string.Format(
+                "<Param Name=\"{0}\" Ident=\"{1}\" Type=\"UInt\" View=\"ValueDec\" BitLength=\"{2}\" Default=\"0\" Min=\"0\" Max=\"63\"/>", p.Split(':')[0], 0x201 + i, p.Split(':')[1])));
+            File.WriteAllText(strDefinitions, File.ReadAllText(strDefinitions).Replace("</Device>",
+                "<Module Name=\"Bits\" ID=\"B1\" MajorVersion=\"1\" MinorVersion=\"0\" ParamGrouping=\"1\"><Group Name=\"01_Bits\" Desc=\"Bits\" Visible=\"1\">" + strParams + "</Group></Module></Device>"));
+            Shipped.Check(tShipped.Sctl.SCTL_Initialize(tShipped.Config, tShipped.Output, true));
+            ProjectDataSet tProject = null, tRead = null;
+            Shipped.Check(tShipped.Sctl.SCTL_CreateProject("bits", "Drive D1", "Bits", ref tProject));
+            foreach (string strValue in new[] { "A=21", "B=10", "C=45" })
+                Shipped.Check(tShipped.Sctl.SCTL_CommitParamValue(tProject, strValue.Split('=')[0], strValue.Split('=')[1], ""));
+            Shipped.Check(tShipped.Sctl.SCTL_GenerateParameterStream(tProject));
+            Shipped.Check(tShipped.Sctl.SCTL_WriteSafeContainer("b.bin", tProject, true));
+            Shipped.Check(tShipped.Sctl.SCTL_PostAppendCheckSum("b.bin", tProject));
+
+            tShipped.Sctl.SCTL_CreateProject("read", "Drive D1", "Bits", ref tRead);
+            ModuleDescription tModule = null;
+            tShipped.Sctl.SCTL_GetModuleDescription("Drive D1", "Bits", ref tModule);
+            SCTLParamView.BinaryReader tReader = new SCTLParamView.BinaryReader(tShipped.Output, tShipped.Sctl);
+            Assert.Equal(E_SCTL_RET.OK, tReader.ImportSafeContainer(Path.Combine(tShipped.Output, "b.bin"), "b.bin"));
+            Assert.True(tReader.ExtractByteStream(tRead, tModule, new IniFile(Path.Combine(tShipped.Config, "SCTL.INI"))));
+            Assert.Equal(new[] { 21, 10, 45 }, tRead.m_Parameters.Select(p => p.m_iSelectedValue));
+        }
+    }
 }

@@ -83,6 +83,19 @@ public class DownloadUploadTests
             ((NumericUpDown)dlgUpload.Controls.Find("numericUpDownDeviceIdent", true)[0]).Value = 1;
             ((Button)dlgUpload.Controls.Find("btnReadFile", true)[0]).PerformClick();
             Assert.Equal("Receive file finished.", Status(dlgUpload));
+            // A folder that takes no new file: the error is shown and the save dialog stays open
+            bool bStillOpen = false;
+            tMain.Answer(f =>
+            {
+                MainWindow.Controls(f).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = "/proc/RECEIVED.bin";
+                MainWindow.Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                bStillOpen = f.Visible;
+                f.Close();
+            });
+            tMain.Answer("OK");
+            ((Button)dlgUpload.Controls.Find("btnSaveReceivedFile", true)[0]).PerformClick();
+            Assert.True(bStillOpen);
+            Assert.Contains(tMain.DialogTexts, t => t.StartsWith("Error: ") && t.Contains("/proc/RECEIVED.bin"));
             string strReceived = Path.Combine(tMain.Files.Output, "RECEIVED.bin");
             tMain.AnswerFile(strReceived);
             ((Button)dlgUpload.Controls.Find("btnSaveReceivedFile", true)[0]).PerformClick();
@@ -93,6 +106,21 @@ public class DownloadUploadTests
             ((Button)dlgUpload.Controls.Find("btnReadFile", true)[0]).PerformClick();
             Assert.Equal("Receive file failed.", Status(dlgUpload));
             dlgUpload.Close();
+        }
+    }
+
+    [Fact]
+    public void HostOpensDownloadAndUploadWithoutAProject()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            PlugInHost.PlugInHost tHost = new PlugInHost.PlugInHost(tMain.Files.Config);
+            tMain.Form.RegisterHost(tHost);
+            tMain.Answer("OK");
+            tHost.StartDownloadRequest();
+            OpenDialog<FormDownloadPlugIn>().Close();
+            tHost.StartUploadRequest();
+            OpenDialog<FormUploadPlugIn>().Close();
         }
     }
 
@@ -111,6 +139,8 @@ public class DownloadUploadTests
                 ((Button)f.Controls.Find("btnLoadSafeContainer", true)[0]).PerformClick();
                 strExpected = f.Controls.Find("txtExpectedCRC", true)[0].Text;
                 strInfo = f.Controls.Find("richTextBoxBinary", true)[0].Text;
+                f.Controls.Find("txtIdentExpected", true)[0].Text = "";
+                ((RadioButton)f.Controls.Find("rbHexIdent", true)[0]).Checked = true;
                 f.Controls.Find("txtIdentExpected", true)[0].Text = "01";
                 ((Button)f.Controls.Find("btnPortState", true)[0]).PerformClick();
                 bConnected = (string)f.Controls.Find("btnPortState", true)[0].Tag != "false" || !f.Visible;
@@ -120,6 +150,7 @@ public class DownloadUploadTests
             Assert.Equal("0x" + tMain.Project.m_CrcValues[0].ToString("X8"), strExpected);
             Assert.Contains(tMain.Project.m_UUID, strInfo);
             Assert.False(bConnected);
+            Assert.Equal(0, new Utilities.IniFile(Path.Combine(tMain.Files.Config, "SCTL.INI")).GetInt32("DOWNLOAD", "IdentifierIsAscii", 1));
         }
     }
 }

@@ -25,6 +25,25 @@ public class FormsTests
     }
 
     [Fact]
+    public void PageKeyScrollsTheConfirmPanelUnderTheMouse()
+    {
+        using (Form tForm = new Form { Size = new System.Drawing.Size(400, 400) })
+        {
+            ExTableLayoutPanel tPanel = new ExTableLayoutPanel { Location = new System.Drawing.Point(100, 100), Size = new System.Drawing.Size(200, 200), AutoScroll = true };
+            tPanel.Controls.Add(new Label { Size = new System.Drawing.Size(150, 2000) });
+            tForm.Controls.Add(tPanel);
+            tForm.Show();
+            Application.DoEvents();
+            int iScrolled = 0;
+            tPanel.PageScrolled += (s, e) => iScrolled++;
+            Cursor.Position = tPanel.PointToScreen(new System.Drawing.Point(10, 10));
+            typeof(ExTableLayoutPanel).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(tPanel, new object[] { new Message(), Keys.PageDown });
+            Assert.Equal(1, iScrolled);
+        }
+    }
+
+    [Fact]
     public void EachDialogOpensWithItsTexts()
     {
         using (Shipped tShipped = new Shipped())

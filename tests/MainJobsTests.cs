@@ -38,10 +38,14 @@ public class ProjectFileJobsTests
             tMain.Click("closeProjectMenuItem");
             Assert.NotNull(tMain.Project);
             tMain.Answer("Yes");
+            tMain.Answer(f => f.Close());
+            tMain.Click("closeProjectMenuItem");
+            Assert.NotNull(tMain.Project);
+            tMain.Answer("Yes");
             tMain.AnswerFile(Path.Combine(tMain.Files.Output, "closed.sctl"));
             tMain.Click("closeProjectMenuItem");
             Assert.Null(tMain.Project);
-            Assert.Equal(2, tMain.DialogTexts.Count(t => t.StartsWith("Close Project")));
+            Assert.Equal(3, tMain.DialogTexts.Count(t => t.StartsWith("Close Project")));
             Assert.True(File.Exists(Path.Combine(tMain.Files.Output, "closed.sctl")));
         }
     }
@@ -77,6 +81,10 @@ public class ProjectFileJobsTests
     {
         using (MainWindow tMain = new MainWindow())
         {
+            tMain.CheckModule("Safety Module S1");
+            tMain.Get<ToolStripMenuItem>("changeDescriptionToolStripMenuItem").PerformClick();
+            tMain.Get<ToolStripMenuItem>("setSerialNumberToolStripMenuItem").PerformClick();
+            Assert.Null(tMain.Project);
             tMain.NewProject();
             tMain.AnswerDescription("Renamed");
             tMain.Get<ToolStripMenuItem>("changeDescriptionToolStripMenuItem").PerformClick();
@@ -148,6 +156,18 @@ public class ContainerJobsTests
             Assert.Equal(100, tMain.Project.m_Parameters[1].m_iSelectedValue);
             Assert.Equal("imported file c.bin", tMain.Project.m_Description);
 
+            // A container from another folder, then one from the output folder again
+            string strOther = Path.Combine(tMain.Files.Folder, "other", "d.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(strOther));
+            File.Copy(strFile, strOther);
+            foreach (string strImport in new[] { strOther, strFile })
+            {
+                tMain.AnswerFile(strImport);
+                tMain.Answer("OK");
+                tMain.Click("importSafeContainerExpertToolStripMenuItem");
+                Assert.Equal("imported file " + Path.GetFileName(strImport), tMain.Project.m_Description);
+            }
+
             tMain.AnswerFile(strFile);
             tMain.Click("removeSafeContainerFileMenuItem");
             Assert.False(File.Exists(strFile));
@@ -209,6 +229,22 @@ public class WindowJobsTests
             Assert.Equal("secret2", tMain.Get<string>("m_strSafetyPassword"));
             Assert.True(tMain.Get<ToolStripMenuItem>("exportSafeContainerMenuItem").Enabled);
             Assert.True(tMain.Get<ToolStripMenuItem>("removeSafeContainerFileMenuItem").Enabled);
+        }
+    }
+
+    [Fact]
+    public void DefaultUserWithoutAStoredPasswordSetsOne()
+    {
+        using (Microsoft.Win32.RegistryKey tKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\TalveVio\SCTLParamViewDll\Users"))
+            tKey.DeleteValue("tester7", false);
+        using (SCTL.iSCTL tSctl = new SCTL.iSCTL())
+        using (SCTLParamView.FormLogin dlgLogin = new SCTLParamView.FormLogin(tSctl, "tester7", "TalveVio", "EnterUserName", 6, 16, false, 2))
+        {
+            dlgLogin.Show();
+            dlgLogin.Controls.Find("textBoxPassword", true)[0].Text = "secret7";
+            dlgLogin.Controls.Find("textBoxConfirm", true)[0].Text = "secret7";
+            ((Button)dlgLogin.Controls.Find("btnOK", true)[0]).PerformClick();
+            Assert.True(dlgLogin.IsPasswordValid());
         }
     }
 

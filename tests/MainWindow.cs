@@ -89,6 +89,8 @@ public sealed class MainWindow : IDisposable
             if (m_queAnswers.Count == 0)
                 return;
             m_setAnswered.Add(tDialog);
+            // A file dialog shows the same form again: it is answered anew once it was hidden.
+            tDialog.VisibleChanged += (s, a) => { if (!tDialog.Visible) m_setAnswered.Remove(tDialog); };
             // Mono's message box draws its text itself and keeps it in the field msgbox_text.
             object oMessage = tDialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(tDialog);
             DialogTexts.Add(tDialog.Text + ": " + string.Join(" | ", new[] { oMessage as string }.Concat(Controls(tDialog).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text))));

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SCTLParamView;
@@ -35,6 +37,15 @@ public class StartTests
             string strStored = (string)Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\TalveVio\SCTLParamViewDll", "Safety Password", "");
             Assert.Equal("secret1", new SCTL.iSCTL().SCTL_DecryptFromAsciiHex(strStored));
             Assert.Contains("Password verified", tMain.Log);
+        }
+    }
+
+    [Fact]
+    public void StartWithoutLoginTakesTheSafetyPasswordOfTheIni()
+    {
+        using (MainWindow tMain = new MainWindow("SafetyPassword=Other secret"))
+        {
+            Assert.Equal("Other secret", tMain.Get<string>("m_strSafetyPassword"));
         }
     }
 
@@ -78,6 +89,78 @@ public class StartTests
             tRow.getCheckBox().Checked = true;
             Assert.Equal(-250, tMain.Project.m_Parameters[1].m_iSelectedValue);
             Assert.True(tMain.Project.m_Parameters[1].m_Accepted);
+        }
+    }
+
+    /// <summary>
+    /// Values are typed as they are shown, with a decimal point, also where the culture writes a
+    /// comma; the rows of the confirm list restore their stored values in any culture.
+    /// </summary>
+    [Fact]
+    public void DecimalCommaIsRefusedAndConfirmRowsRestore()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            tMain.NewProject();
+            tMain.AcceptAll();
+            tMain.ShowGroup("01_Basic");
+            SCTL.ModuleDescription tModule = tMain.Get<SCTL.ModuleDescription>("m_tModuleDesc");
+            TableLayoutPanel tPanel = new CConfirmParamList().addSubPanel(new TableLayoutPanel(), "01_Basic", 0, 0);
+            CGenericBaseControl tReal = CConfirmParamList.createParameterControl(tPanel, tMain.Project, tModule.Parameters[3], 3, 4);
+            CGenericBaseControl tString = CConfirmParamList.createParameterControl(tPanel, tMain.Project, tModule.Parameters[4], 4, 5);
+            CultureInfo tCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                tMain.Answer("OK");
+                Assert.False(tMain.Rows()[3].setTextBoxValue("1,5"));
+                tMain.Answer("OK");
+                Assert.False(tReal.setTextBoxValue("1,5"));
+                ((CConfirmRowControl<float>)tReal).Restore();
+                ((CConfirmRowControl<CDummyString>)tString).Restore();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = tCulture;
+            }
+            Assert.Equal(1500.5f, tMain.Project.m_Parameters[3].m_fSelectedValue);
+            Assert.StartsWith("1500.5", tReal.getStrActValue());
+            Assert.Equal("Axis", tString.getStrActValue());
+        }
+    }
+
+    [Fact]
+    public void ShowingAnotherGroupDisposesTheControlsOfTheLastOne()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            tMain.NewProject();
+            List<Control> lstShown = MainWindow.Controls(tMain.Get<TableLayoutPanel>("tableLayoutPanelParameter")).ToList();
+            tMain.ShowGroup("02_Monitoring");
+            Assert.All(lstShown, c => Assert.True(c.IsDisposed, c.GetType().Name + " " + c.Text));
+        }
+    }
+
+    [Fact]
+    public void DigitsDialogStaysOpenOnAValueThatIsNoNumber()
+    {
+        using (MainWindow tMain = new MainWindow())
+        {
+            tMain.NewProject();
+            tMain.ShowGroup("02_Monitoring");
+            bool bStillOpen = false;
+            tMain.Answer(f =>
+            {
+                f.Controls.Find("tlpLeft", true)[0].Controls[3].Text = "zz";
+                ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
+                bStillOpen = f.Visible;
+                ((Button)f.Controls.Find("btnCancel", true)[0]).PerformClick();
+            });
+            tMain.Answer("OK");
+            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(tMain.Rows()[0].getTextBox(), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            Assert.True(bStillOpen, string.Join("\n", tMain.DialogTexts));
+            Assert.Contains(tMain.DialogTexts, t => t.Contains("Invalid input for Monitor flags"));
         }
     }
 

@@ -264,7 +264,7 @@ namespace SCTL
 			if (iBit > 7)
 			{
 				iByte += 1;
-				iBit = 0;
+				iBit -= 8;
 			}
 		}
 

@@ -93,10 +93,12 @@ namespace SCTLParamView
                     strOutputFilePath = Path.GetDirectoryName(strFilePath);
                     // The paths are compared case-insensitively. The library's output path is
                     // changed only when the file lies in another directory, because only the file
-                    // name is passed to the read call below.
+                    // name is passed to the read call below. m_strOutputPath follows it, so the
+                    // caller can take the library's path over.
                     if (strOutputFilePath.ToLower() != m_strOutputPath.ToLower())
                     { // path passt nicht
                         m_SctlDll.SCTL_SetOutputPath(strOutputFilePath);
+                        m_strOutputPath = strOutputFilePath;
                     }
                     eRet = m_SctlDll.SCTL_ReadSafeContainer(strFileName, out m_bySafeContainer);
 
@@ -303,14 +305,14 @@ namespace SCTLParamView
 
                         byte[] inData;
                         // The number of bytes copied depends on the bit length. Under 8 bits, one
-                        // byte holds the value. A length that is not a whole number of bytes takes
+                        // byte holds the value, or two when it runs past the current byte. A length that is not a whole number of bytes takes
                         // one extra byte for the remainder bits, e.g. 12 bits copies 2 bytes. The
                         // copy starts at the current byte, and any bit offset is removed later per
                         // type.
                         if (uiByteLength == 0)
                         {
-                            inData = new byte[1];
-                            Buffer.BlockCopy(m_bySafeContainer, iReadOffset, inData, 0, 1);
+                            inData = new byte[2];
+                            Buffer.BlockCopy(m_bySafeContainer, iReadOffset, inData, 0, (uiReadBitOffset + uiBitLength > 8) ? 2 : 1);
                         }
                         else
                         {
@@ -390,7 +392,7 @@ namespace SCTLParamView
                                 // length of 3 gives 0xFFFFFFFF >> 29 = 0x7. A bit length of 0
                                 // would shift by 32, which C# reduces to a shift of 0.
                                 uiMask = (int)(0xFFFFFFFFu >> (int)(32 - uiBitLength));
-                                iValue = (inData[0] >> (int)uiReadBitOffset) & uiMask;
+                                iValue = (BitConverter.ToUInt16(inData, 0) >> (int)uiReadBitOffset) & uiMask;
 
                                 tProject.m_Parameters[uiModuleIndex].m_iSelectedValue = iValue;
                                 tModuleDesc.Parameters[uiModuleIndex].ParamValue = iValue;
@@ -472,14 +474,15 @@ namespace SCTLParamView
                         iReadOffset += (int)uiByteLength;
                         // Bit-packed values follow each other with no padding. For example, a
                         // 3-bit then a 5-bit value: the offset goes 0 → 3 → 8, and reaching 8
-                        // moves one byte on and resets the offset to 0. A 12-bit value first adds
-                        // its whole byte (1), then 4 leftover bits. This is the only place the bit
-                        // offset advances, so every value type must pass through here.
+                        // moves one byte on and keeps the remainder, here 0; two 5-bit values
+                        // leave 2. A 12-bit value first adds its whole byte (1), then 4 leftover
+                        // bits. This is the only place the bit offset advances, so every value
+                        // type must pass through here.
                         uiReadBitOffset += (uint)uiBitLength % 8;    // we may get a remainder
                         if (uiReadBitOffset > 7)
                         {
                             iReadOffset += 1;
-                            uiReadBitOffset = 0;
+                            uiReadBitOffset -= 8;
                         }
 
 

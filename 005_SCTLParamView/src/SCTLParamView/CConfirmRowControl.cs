@@ -561,9 +561,9 @@ namespace SCTLParamView
                     }
 
                     float result;
-                    // Format check only, using the current culture, while the conversion below
-                    // uses en-US; the parsed float is discarded.
-                    if(float.TryParse(NewVal, NumberStyles.Float | NumberStyles.AllowThousands, null, out result))
+                    // Format check only, in en-US as the conversion below, and without group
+                    // separators, so a decimal comma is refused; the parsed float is discarded.
+                    if(float.TryParse(NewVal, NumberStyles.Float, ci, out result))
                     {
                         // do nothing
                     }
@@ -887,11 +887,11 @@ namespace SCTLParamView
 
             if (m_tPara.ParamType == "Real")
             {
-                m_ValRef = (T)Convert.ChangeType(m_tProjPara.m_fSelectedValue.ToString(), typeof(T), ci);
+                m_ValRef = (T)Convert.ChangeType(m_tProjPara.m_fSelectedValue.ToString(ci), typeof(T), ci);
             }
             else if (m_tPara.ParamType == "String")
             {
-                m_ValRef = (T)Convert.ChangeType(m_tProjPara.m_sSelectedValue, typeof(T), ci);
+                m_ValRef = (T)Convert.ChangeType(new CDummyString(m_tProjPara.m_sSelectedValue), typeof(T), ci);
             }
             else if (m_tPara.ParamType == "UInt" || m_tPara.ParamType == "Digits" || m_tPara.ParamType == "Variant")
             {

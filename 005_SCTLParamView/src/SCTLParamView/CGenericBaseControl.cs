@@ -69,14 +69,14 @@ namespace SCTLParamView
       {
         if (m_ValueTextBox != null)
         {
-          System.Windows.Forms.ToolTip tt = new System.Windows.Forms.ToolTip();
+          System.Windows.Forms.ToolTip tt = m_ttHint = new System.Windows.Forms.ToolTip();
           tt.InitialDelay = 50;
           tt.ReshowDelay = 10;
           tt.SetToolTip(m_ValueTextBox, toolTip);
         }
         if (m_ValueComboBox != null)
         {
-          System.Windows.Forms.ToolTip tt = new System.Windows.Forms.ToolTip();
+          System.Windows.Forms.ToolTip tt = m_ttHint = new System.Windows.Forms.ToolTip();
           tt.InitialDelay = 50;
           tt.ReshowDelay = 10;
           tt.SetToolTip(m_ValueComboBox, toolTip);
@@ -161,6 +161,7 @@ namespace SCTLParamView
       // argument throws.
       if (result.Contains("Ã") || result.Contains("Â"))
       {
+        result = result.Replace("Ã¤", "ä");
         result = result.Replace("Ã¶", "ö");
         result = result.Replace("Ã¼", "ü");
         result = result.Replace("ÃŸ", "ß");
@@ -168,7 +169,7 @@ namespace SCTLParamView
         result = result.Replace("Ã–", "Ö");
         result = result.Replace("Ãœ", "Ü");
         result = result.Replace("Â°", "°");
-        result = result.Replace("Ã˜", "ø");
+        result = result.Replace("Ã˜", "Ø");
         result = result.Replace("Âµ", "µ");
         result = result.Replace("Â±", "±");
         result = result.Replace("Â®", "®");

@@ -444,6 +444,7 @@ namespace SCTLParamView
             textBox_KeyUp(sender, dummyEventArgs);
           }
         }
+        digitDlg.Dispose();
 
         //Digit takeOver must be done in textBox_KeyUp()
       }
@@ -692,11 +693,11 @@ namespace SCTLParamView
           //determine if numeric and tell user if it is not
 
           float num;
-          // This float parse only tests that the text looks numeric, with the current culture; the
-          // value actually kept is converted separately with en-US.
+          // This float parse only tests that the text looks numeric, in en-US as the conversion
+          // of the value actually kept, and without group separators, so a decimal comma is refused.
           if (float.TryParse(NewVal,
-            System.Globalization.NumberStyles.Float | NumberStyles.AllowThousands,
-            null, out num))
+            System.Globalization.NumberStyles.Float,
+            cultureInfoRef, out num))
           {
             //check limits
             T newVal = (T)Convert.ChangeType(NewVal, typeof(T), cultureInfoRef);

@@ -245,6 +245,7 @@ namespace SCTLParamView
                 if (paramCtrl == null)
                 {
                     Utilities.CLogger.logMessageExt(Utilities.eErrorType.ERR, String.Format(Strings.NULLPointerWhenPrinting, modDes.ParamName));
+                    busy.Close();
                     return;
                 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
@@ -125,13 +126,14 @@ namespace SCTLParamView
         {
             tlpParent.SuspendLayout();
 
-            // Child panels are disposed before the control list is cleaned up. After this call, no
-            // control from an earlier view stays referenced.
-            foreach (Control ctrl in tlpParent.Controls)
+            // Child panels are disposed, with the labels and boxes they hold, before the control
+            // list is cleaned up. After this call, no control from an earlier view stays referenced.
+            // A disposed panel leaves tlpParent.Controls, so a copy of it is walked.
+            foreach (Control ctrl in tlpParent.Controls.Cast<Control>().ToList())
             {
                 ctrl.Hide();
-                ctrl.Controls.Clear();
                 ctrl.Dispose();
+                ctrl.Controls.Clear();
             }
 
             tlpParent.Controls.Clear();
@@ -1080,6 +1082,7 @@ namespace SCTLParamView
                 return;
             }
 
+            Form frmTemp = null;
             try
             {
                 TableLayoutPanel tableLayoutPanel = (TableLayoutPanel)sender;
@@ -1103,8 +1106,8 @@ namespace SCTLParamView
                 int iHeightL    = 0;
                 // A hidden form is used only to host a temporary label, so AutoSize can report the
                 // wrapped text height at the real column width. The form is disposed after the
-                // loop.
-                Form frmTemp    = new Form();
+                // loop, also when the loop throws.
+                frmTemp         = new Form();
 
                 // Measure needed height
                 frmTemp.Width       = tableLayoutPanel.Width;
@@ -1126,7 +1129,7 @@ namespace SCTLParamView
                             if (tableLayoutPanel.RowStyles.Count > C.Row)
                             {
                                 Label lblTemp       = new Label();
-                                lblTemp.Font        = new Font(lbl.Font, lbl.Font.Style); // copy font
+                                lblTemp.Font        = lbl.Font; // same font
                                 lblTemp.AutoSize    = true;
                                 lblTemp.TextAlign   = ContentAlignment.MiddleLeft;
                                 lblTemp.MaximumSize = new Size(lbl.Width, tableLayoutPanel.Height);
@@ -1170,11 +1173,14 @@ namespace SCTLParamView
                         }
                     }
                 }
-                // Any exception is ignored, and row heights stay as they were.
-                frmTemp.Dispose();
             }
             catch (Exception)
             {
+                // Any exception is ignored, and row heights stay as they were.
+            }
+            finally
+            {
+                if (frmTemp != null) frmTemp.Dispose();
             }
         }
 

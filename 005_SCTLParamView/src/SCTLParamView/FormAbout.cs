@@ -75,7 +75,7 @@ namespace SCTLParamView
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (this.Bounds.Contains(this.PointToClient(Cursor.Position)))
+            if (this.ClientRectangle.Contains(this.PointToClient(Cursor.Position)))
             {
                 switch (keyData)
                 {
@@ -94,7 +94,7 @@ namespace SCTLParamView
         public event EventHandler PageScrolled;
         protected void ScrollPageUpDown(int delta)
         {
-            this.AutoScrollPosition = new Point(this.AutoScrollPosition.X, Math.Abs(this.AutoScrollPosition.Y) + delta);
+            this.AutoScrollPosition = new Point(Math.Abs(this.AutoScrollPosition.X), Math.Abs(this.AutoScrollPosition.Y) + delta);
             if (PageScrolled != null)
             {
                 PageScrolled(this, null);

@@ -39,10 +39,14 @@ namespace SCTLParamView
         /// </summary>
         private void FormConfirmList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Properties.Settings.Default.GUI_FormConfirmSize = this.Size;
-            Properties.Settings.Default.GUI_ConfirmState = this.WindowState;
-            Properties.Settings.Default.GUI_ConfirmLocationX = this.Location.X;
-            Properties.Settings.Default.GUI_ConfirmLocationY = this.Location.Y;
+            // A minimized window has no place to come back to: its last saved one stays.
+            if (this.WindowState != FormWindowState.Minimized)
+            {
+                Properties.Settings.Default.GUI_FormConfirmSize = this.Size;
+                Properties.Settings.Default.GUI_ConfirmState = this.WindowState;
+                Properties.Settings.Default.GUI_ConfirmLocationX = this.Location.X;
+                Properties.Settings.Default.GUI_ConfirmLocationY = this.Location.Y;
+            }
         }
 
     }

@@ -160,15 +160,12 @@ namespace SCTLParamView
 						if (tDigit.DigitType == "Int")
 						{
 							//符号値
-							if (tDigit.ParamBitLength <= 8)
+							if (tDigit.ParamBitLength < 32)
 							{
-								// The low 8 or 16 bits are reinterpreted as signed, so 0xFF shows
+								// The field's top bit is its sign, so 0xF in a 4-bit field shows
 								// as -1.
-								iValue = (int)(sbyte)iValue;
-							}
-							else if (tDigit.ParamBitLength  <= 16)
-							{
-								iValue = (int)(short)iValue;
+								int iShift = 32 - (int)tDigit.ParamBitLength;
+								iValue = (iValue << iShift) >> iShift;
 							}
 							tbD.Text = iValue.ToString();
 						}
@@ -208,6 +205,7 @@ namespace SCTLParamView
 				tlpLeft.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 			}
 			tlpLeft.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+			g.Dispose();
 
 			//外枠のサイズを設定
 			int iHeight = iAddHeight + 20 + (iRow * 6);
@@ -239,58 +237,68 @@ namespace SCTLParamView
 				//変更の場合は、変更したデータを保存
 				m_uiNewParamValue = 0;
 				//パラメータの文法解析
-				for (int iRow = 0; iRow < m_tPara.DigitTypes.Length; iRow++)
+				try
 				{
-					//モード毎のテキストのパラメータビットの値
-					ParameterDigitType tDigit = m_tPara.DigitTypes[iRow];
-
-					// Each digit added exactly two controls to tlpLeft, name first and value
-					// second, so the value control of digit iRow sits at index iRow * 2 + 1.
-					// Adding any other control to tlpLeft breaks this lookup.
-					if (tDigit.DigitView == "Enum")
+					for (int iRow = 0; iRow < m_tPara.DigitTypes.Length; iRow++)
 					{
-						//コンボボックス
-						ComboBox tCmb = (ComboBox)tlpLeft.Controls[iRow * 2 + 1];
-						string strText = (string)tCmb.SelectedItem;
-						//配列内に名称を検索し、値を取得
-						for (int j = 0; j < tDigit.ItemTypes.Length; j++)
+						//モード毎のテキストのパラメータビットの値
+						ParameterDigitType tDigit = m_tPara.DigitTypes[iRow];
+
+						// Each digit added exactly two controls to tlpLeft, name first and value
+						// second, so the value control of digit iRow sits at index iRow * 2 + 1.
+						// Adding any other control to tlpLeft breaks this lookup.
+						if (tDigit.DigitView == "Enum")
 						{
-							// If nothing is selected or no text matches, this field contributes 0
-							// bits.
-							if (strText == tDigit.ItemTypes[j].ParamItemValueText)
+							//コンボボックス
+							ComboBox tCmb = (ComboBox)tlpLeft.Controls[iRow * 2 + 1];
+							string strText = (string)tCmb.SelectedItem;
+							//配列内に名称を検索し、値を取得
+							for (int j = 0; tDigit.ItemTypes != null && j < tDigit.ItemTypes.Length; j++)
 							{
-								uint uiStory = (uint)(tDigit.ItemTypes[j].ParamItemValue << (int)tDigit.ParamBitOffset);
-								//論理和を取る
-								m_uiNewParamValue |= uiStory;
-								break;
+								// If nothing is selected, no text matches or there are no items, this
+								// field contributes 0 bits.
+								if (strText == tDigit.ItemTypes[j].ParamItemValueText)
+								{
+									uint uiStory = (uint)(tDigit.ItemTypes[j].ParamItemValue << (int)tDigit.ParamBitOffset);
+									//論理和を取る
+									m_uiNewParamValue |= uiStory;
+									break;
+								}
 							}
 						}
-					}
-					else
-					{
-						//ビット値ボックス
-						TextBox tbD = (TextBox)tlpLeft.Controls[iRow * 2 + 1];
-						string strText = tbD.Text;
-						// Convert.ToInt64 with base 16 accepts the "0x" prefix written by the
-						// constructor.
-						if (tDigit.DigitView == "ValueHex")
+						else
 						{
-							//16進数から10進数に変換
-							strText = Convert.ToInt64(strText, 16).ToString();
+							//ビット値ボックス
+							TextBox tbD = (TextBox)tlpLeft.Controls[iRow * 2 + 1];
+							string strText = tbD.Text;
+							// Convert.ToInt64 with base 16 accepts the "0x" prefix written by the
+							// constructor.
+							if (tDigit.DigitView == "ValueHex")
+							{
+								//16進数から10進数に変換
+								strText = Convert.ToInt64(strText, 16).ToString();
+							}
+							//ビット長のマスクを作成
+							int iMask = 0;
+							// The mask has ParamBitLength low bits set, for example 5 gives 0x1F.
+							for (int i = 0; i < tDigit.ParamBitLength; i++)
+							{
+								iMask |= 1 << i;
+							}
+							// Masking keeps only the field's low bits, so -1 in an 8-bit field is
+							// stored as 0xFF.
+							int iStory = Convert.ToInt32(strText) & iMask;
+							//論理和を取る（ビットマスク）
+							m_uiNewParamValue |= (uint)(iStory << (int)tDigit.ParamBitOffset);
 						}
-						//ビット長のマスクを作成
-						int iMask = 0;
-						// The mask has ParamBitLength low bits set, for example 5 gives 0x1F.
-						for (int i = 0; i < tDigit.ParamBitLength; i++)
-						{
-							iMask |= 1 << i;
-						}
-						// Masking keeps only the field's low bits, so -1 in an 8-bit field is
-						// stored as 0xFF.
-						int iStory = Convert.ToInt32(strText) & iMask;
-						//論理和を取る（ビットマスク）
-						m_uiNewParamValue |= (uint)(iStory << (int)tDigit.ParamBitOffset);
 					}
+				}
+				catch (Exception ex)
+				{
+					// A value box without a number that fits keeps the dialog open
+					MessageBox.Show(string.Format(Properties.Strings.InvalidInput, m_tPara.ParamName, ex.Message),
+						Properties.Strings.ConversionFailed, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					DialogResult = DialogResult.None;
 				}
 			}
 		}

@@ -312,9 +312,10 @@ namespace SCTLParamView
 
         private void port_DataReceivedHandler(object sender, SerialDataReceivedEventArgs e)
         {
-            // DataReceived fires on a pool thread. Invoke moves all port reads and UI changes onto
-            // the UI thread, so the handler, the timer and the clicks never run concurrently.
-            this.Invoke(new EventHandler(this.ProcessReceivedData));
+            // DataReceived fires on a pool thread. BeginInvoke moves all port reads and UI changes
+            // onto the UI thread, so the handler, the timer and the clicks never run concurrently,
+            // and the event thread never waits for a UI thread that is closing the port.
+            this.BeginInvoke(new EventHandler(this.ProcessReceivedData));
         }
 
         private void ProcessReceivedData(object sender, EventArgs e)
@@ -495,11 +496,12 @@ namespace SCTLParamView
                     m_bWaitForIdentification = false;
                     m_lstReceivedIdentCmd.Clear();
                 }
-                // This stamp, together with the check in ProcessReceivedData, makes ident bytes
-                // older than 10 timer ticks get discarded, so stale fragments cannot join a later
-                // reply.
-                m_ulTickCountReceivedIdent = m_ulTickCount;
             }
+            // This stamp, together with the check in ProcessReceivedData, makes ident bytes
+            // older than 10 timer ticks get discarded, so stale fragments cannot join a later
+            // reply. It is taken on every received chunk, so a reply split over several reads
+            // is kept while it arrives.
+            m_ulTickCountReceivedIdent = m_ulTickCount;
         }
 
         private void CheckReceivedCRC()
@@ -663,7 +665,7 @@ namespace SCTLParamView
                     rtbIncoming.Clear();
                 }
 
-                rtbIncoming.Text += hexOutput;
+                rtbIncoming.Text += hexOutput + " ";
                 rtbIncoming.ScrollToCaret();
             }
         }
@@ -1218,14 +1220,14 @@ namespace SCTLParamView
         {
             string strFullPath;
             string strOutputPath;
-            // A path starting with '.' is resolved against the current directory. Only a ".\"
-            // prefix is replaced.
+            // A path starting with '.' is resolved against the current directory. A ".\" prefix
+            // is replaced by it, any other such path such as "..\out" follows it.
             if (m_strOutputPath[0] == '.')
             {
                 strFullPath = Directory.GetCurrentDirectory();
                 strOutputPath = m_strOutputPath;
                 strFullPath += "\\";
-                strOutputPath = strOutputPath.Replace(".\\", strFullPath);
+                strOutputPath = strFullPath + (strOutputPath.StartsWith(".\\") ? strOutputPath.Substring(2) : strOutputPath);
                 loadBinaryFileDialog.InitialDirectory = strOutputPath;
             }
             else
@@ -1332,7 +1334,7 @@ namespace SCTLParamView
                     // taken as the checksum.
                     if ((eRetVal == E_SCTL_RET.SCTL_OK) && (m_bySafeContainer.Length > 4))
                     {
-                        CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, m_strBinaryFileName, m_bySafeContainer));
+                        CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, m_strBinaryFileName, m_bySafeContainer.Length));
 
                         int iContainerEnd = m_bySafeContainer.Length - 4;
                         // The last four bytes of the loaded file are read little-endian as the
@@ -1586,6 +1588,11 @@ namespace SCTLParamView
                 this.txtIdentExpected.Text = System.Text.Encoding.Default.GetString(aucIdent);
                 m_iIdentifierIsAscii = 1;
             }
+            // With nothing to convert the chosen mode still holds.
+            if (rbAsciiIdent.Checked)
+            {
+                m_iIdentifierIsAscii = 1;
+            }
         }
 
         private void rbHexIdent_CheckedChanged(object sender, EventArgs e)
@@ -1596,6 +1603,11 @@ namespace SCTLParamView
                 byte[] aucIdent = System.Text.Encoding.Default.GetBytes(txtIdentExpected.Text);
                 this.txtIdentExpected.Text = ByteArray2HexString(aucIdent);
                 m_aucIdentExpected = HexString2ByteArray(txtIdentExpected.Text);
+                m_iIdentifierIsAscii = 0;
+            }
+            // With nothing to convert the chosen mode still holds.
+            if (rbHexIdent.Checked)
+            {
                 m_iIdentifierIsAscii = 0;
             }
         }
@@ -1628,7 +1640,7 @@ namespace SCTLParamView
                         break;
 
                     case Keys.V:     // Paste
-                        ((TextBox)sender).Text = Clipboard.GetText();
+                        tbTextBox.SelectedText = Clipboard.GetText();
                         break;
 
                     case Keys.X:     // Cut
@@ -1636,8 +1648,7 @@ namespace SCTLParamView
                         if (sMyString != String.Empty)
                         {
                             Clipboard.SetText(sMyString);
-                            // Cut clears the whole box, not just the selected part.
-                            tbTextBox.Text = string.Empty;
+                            tbTextBox.SelectedText = string.Empty;
                         }
                         break;
                 } // end switch

@@ -531,14 +531,15 @@ namespace SCTLParamView
 		private string GetOutputPath()
 		{
 			string result;
-			// A leading "." marks a relative path, and ".\" is expanded against the current
-			// directory. This throws on an empty path.
+			// A leading "." marks a relative path, expanded against the current directory: a ".\"
+			// prefix is replaced by it, any other such path such as "..\out" follows it. This
+			// throws on an empty path.
 			if (this.m_strOutputPath[0] == '.')
 			{
 				string currentDirectory = Directory.GetCurrentDirectory();
 				string strPath = this.m_strOutputPath;
 				currentDirectory += "\\";
-				strPath = strPath.Replace(".\\", currentDirectory);
+				strPath = currentDirectory + (strPath.StartsWith(".\\") ? strPath.Substring(2) : strPath);
 				result = strPath;
 			}
 			else
@@ -561,6 +562,9 @@ namespace SCTLParamView
 				catch (Exception ex)
 				{
 					CLogger.logMessageExt(eErrorType.ERR, "Exception: " + ex.Message);
+					// The dialog stays open for another name or folder
+					MessageBox.Show(this, ex.Message, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					e.Cancel = true;
 				}
 			}
 		}
@@ -649,7 +653,7 @@ namespace SCTLParamView
 					// A container must be longer than its four-byte trailing CRC to be accepted.
 					if (eRet == E_SCTL_RET.SCTL_RET_OK && this.m_bySafeContainer.Length > 4)
 					{
-						CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, this.m_strBinaryFileName, this.m_bySafeContainer));
+						CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, this.m_strBinaryFileName, this.m_bySafeContainer.Length));
 						int iOffset = this.m_bySafeContainer.Length - 4;
 						// The last four bytes of the file are read little-endian as the container
 						// CRC. Example: trailing bytes 78 56 34 12 give 0x12345678.

@@ -143,7 +143,7 @@ namespace SCTLParamView
         // Needs reference to parent's TableLayoutPanel
         private System.Windows.Forms.TableLayoutPanel m_tlpGroup = null;
         private System.Windows.Forms.Control m_tModifiedCtrl = null;
-        private System.Drawing.Color m_BackColorCtrl = System.Drawing.Color.Black;
+        private System.Drawing.Color m_BackColorCtrl = System.Drawing.Color.Empty;
         private int m_iFoundIndex = -1;
         public static string m_strFoundWord = "";
 
@@ -176,11 +176,11 @@ namespace SCTLParamView
                 return;
 
             // Cleanup first
-            if (m_iFoundIndex >= 0 && m_BackColorCtrl != System.Drawing.Color.Black)
+            if (m_iFoundIndex >= 0 && m_BackColorCtrl != System.Drawing.Color.Empty)
             {
                 if (m_tModifiedCtrl != null)
                     m_tModifiedCtrl.BackColor = m_BackColorCtrl;
-                m_BackColorCtrl = System.Drawing.Color.Black;
+                m_BackColorCtrl = System.Drawing.Color.Empty;
                 m_tModifiedCtrl = null;
             }
 
@@ -287,10 +287,10 @@ namespace SCTLParamView
         // Do not assume that the control always has the same color.
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
-            if (m_iFoundIndex >= 0 && m_BackColorCtrl != System.Drawing.Color.Black)
+            if (m_iFoundIndex >= 0 && m_BackColorCtrl != System.Drawing.Color.Empty)
             {
                 m_tlpGroup.Controls[m_iFoundIndex].BackColor = m_BackColorCtrl;
-                m_BackColorCtrl = System.Drawing.Color.Black;
+                m_BackColorCtrl = System.Drawing.Color.Empty;
             }
 
             this.Close();

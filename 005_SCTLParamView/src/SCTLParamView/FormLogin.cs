@@ -140,6 +140,9 @@ namespace SCTLParamView
                 {
                     //this dll disappened from the register
                 }
+
+                // a default user without a stored password sets one, as a typed name does
+                textBoxUserName_TextChanged(this, EventArgs.Empty);
             }
             else
             {

@@ -55,8 +55,8 @@ namespace SCTLParamView
                     if (address.Address.AddressFamily == AddressFamily.InterNetwork)
                     {
                         // An adapter with several IPv4 addresses adds one entry per address, all
-                        // with the same Description. Every lookup by Description below takes the
-                        // first of these, so the later addresses can never be chosen.
+                        // with the same Description. The combo box lists them in this order, so
+                        // the lookups below go by the selected index.
                         tInterfaces.Add(new Tuple<string, string, string, string>(ni.Description, ni.Name, ni.Id, address.Address.ToString()));
                     }
                 }
@@ -109,7 +109,7 @@ namespace SCTLParamView
             int iIndex = 0;
             foreach (Tuple<string, string, string, string> tCurrentInterface in m_lstInterfaces)
             {
-                if (tCurrentInterface.Item1 == m_strNIC_Selected)
+                if (iIndex == cboNICs.SelectedIndex)
                 {
                     // The capture device name is the fixed prefix plus the adapter Id, for example
                     // "\Device\NPF_" followed by the Id.
@@ -135,7 +135,6 @@ namespace SCTLParamView
 
         private void cboNICs_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string tValueNIC = Convert.ToString(cboNICs.Text);
             // Cleared first so a text with no match leaves no stale values.
             textBoxNIC.Text = "";
             textBoxIpAddress.Text = "";
@@ -143,7 +142,7 @@ namespace SCTLParamView
             int iIndex = 0;
             foreach (Tuple<string, string, string, string> tCurrentInterface in m_lstInterfaces)
             {
-                if (tCurrentInterface.Item1 == tValueNIC)
+                if (iIndex == cboNICs.SelectedIndex)
                 {
                     textBoxNIC.Text = m_lstInterfaces[iIndex].Item2;
                     textBoxIpAddress.Text = m_lstInterfaces[iIndex].Item4;

@@ -189,7 +189,7 @@ namespace SCTLParamView
 
         /// <summary>
         /// A path starting with '.' is made absolute against the current directory, so ".\out" with
-        /// current directory C:\app gives C:\app\out. m_strOutputPath must be non-empty, since its
+        /// current directory C:\app gives C:\app\out, and "..\out" gives C:\app\..\out. m_strOutputPath must be non-empty, since its
         /// first character is read.
         /// </summary>
         private string GetOutputPath()
@@ -201,7 +201,7 @@ namespace SCTLParamView
                 string strFixPath = m_strOutputPath;
 
                 strFullPath += "\\";
-                strFixPath = strFixPath.Replace(".\\", strFullPath);
+                strFixPath = strFullPath + (strFixPath.StartsWith(".\\") ? strFixPath.Substring(2) : strFixPath);
                 strOutputPath = strFixPath;
             }
             else
@@ -213,8 +213,8 @@ namespace SCTLParamView
         }
 
         /// <summary>
-        /// Names of 4 characters or fewer are ignored. A failed write is only logged; the dialog
-        /// still closes and the user sees no message.
+        /// Names of 4 characters or fewer are ignored. A failed write is logged and shown, and the
+        /// dialog stays open for another name or folder.
         /// </summary>
         private void saveBinaryFileDialog_FileOk(object sender, CancelEventArgs e)
         {
@@ -228,6 +228,8 @@ namespace SCTLParamView
                 catch (Exception er)
                 {
                     CLogger.logMessageExt(eErrorType.ERR, "Exception: " + er.Message);
+                    MessageBox.Show(this, er.Message, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    e.Cancel = true;
                 }
             }
         }

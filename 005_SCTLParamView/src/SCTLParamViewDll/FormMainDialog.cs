@@ -55,7 +55,7 @@ namespace SCTLParamViewDll
         string              m_strManufacturer = "TalveVio"; // Manufacturer from ini file configuration OR from protected or default parameter file
         string              m_strManufacturerSelected = ""; // Manufacturer selected from the device tree view
         string              m_strUserName = "Unknown";      // User Name for the safety verification of the parameter file
-        string              m_strSafetyPassword = "Streng geheim!"; // Password for the safety verification of the parameter file
+        string              m_strSafetyPassword = "";       // Password for the safety verification of the parameter file, [COMMON] SafetyPassword until a login
         bool                m_bSafetyQualifiedUser = false; // Flags safety qualified user if true
         protected ComponentResourceManager m_resManager;
         int                 m_iShowStoredLabel = 0;         // Flag for additionally displaying the stored value. Default 0: Off
@@ -113,7 +113,7 @@ namespace SCTLParamViewDll
                 if (m_dlgDownloadPlugIn == null || m_dlgDownloadPlugIn.IsDisposed)
                 {
                     m_dlgDownloadPlugIn = new FormDownloadPlugIn(m_strOutputPath,
-                                                                 m_tProject.m_SerialNumber,
+                                                                 IsProjectValid() ? m_tProject.m_SerialNumber : "",
                                                                  ref m_SctlDll,
                                                                  ref m_IniFile,
                                                                  ref _oHost,
@@ -135,7 +135,7 @@ namespace SCTLParamViewDll
                 if (m_dlgUploadPlugIn == null || m_dlgUploadPlugIn.IsDisposed)
                 {
                     m_dlgUploadPlugIn = new FormUploadPlugIn(m_strOutputPath,
-                                                             m_tProject.m_SerialNumber,
+                                                             IsProjectValid() ? m_tProject.m_SerialNumber : "",
                                                              ref m_SctlDll,
                                                              ref m_IniFile,
                                                              ref _oHost);
@@ -425,6 +425,7 @@ namespace SCTLParamViewDll
 
                 // Evaluate persistent security view settings
                 m_strUserName = Environment.UserName;
+                m_strSafetyPassword = m_IniFile.GetString("COMMON", "SafetyPassword", "");
                 if (iNoLogin != 0)
                 {
                     loginToolStripMenuItem.Enabled = false;
@@ -749,33 +750,35 @@ namespace SCTLParamViewDll
                                 m_strManufacturerSelected = m_ManufacturerList[nIndex];
                                 result = m_SctlDll.SCTL_GetDeviceTypeList(ref m_DeviceList);
                                 if (result == E_SCTL_RET.OK) {
+                                    // A manufacturer that failed above has no node, so its node follows the ones added
+                                    int nNode = this.treeViewDevices.Nodes.Count;
                                     this.treeViewDevices.Nodes.Add(m_ManufacturerList[nIndex]);
-                                    this.treeViewDevices.Nodes[nIndex].Name = m_ManufacturerList[nIndex];
-                                    this.treeViewDevices.Nodes[nIndex].ToolTipText = Properties.Strings.Manufacturer;
+                                    this.treeViewDevices.Nodes[nNode].Name = m_ManufacturerList[nIndex];
+                                    this.treeViewDevices.Nodes[nNode].ToolTipText = Properties.Strings.Manufacturer;
                                     // Add symbol
-                                    this.treeViewDevices.Nodes[nIndex].ImageIndex = 0;
-                                    this.treeViewDevices.Nodes[nIndex].SelectedImageIndex = 0;
+                                    this.treeViewDevices.Nodes[nNode].ImageIndex = 0;
+                                    this.treeViewDevices.Nodes[nNode].SelectedImageIndex = 0;
                                     if (m_DeviceList.Count > 0) {
                                         for (intPos = 0; intPos < m_DeviceList.Count; intPos++) {
                                             logMessage(eErrorType.INF, string.Format(Properties.Strings.SupportedDevice, m_DeviceList[intPos]));
-                                            this.treeViewDevices.Nodes[nIndex].Nodes.Add(m_DeviceList[intPos]);
-                                            this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Name = m_DeviceList[intPos];
-                                            this.treeViewDevices.Nodes[nIndex].Nodes[intPos].ToolTipText = Properties.Strings.Device;
+                                            this.treeViewDevices.Nodes[nNode].Nodes.Add(m_DeviceList[intPos]);
+                                            this.treeViewDevices.Nodes[nNode].Nodes[intPos].Name = m_DeviceList[intPos];
+                                            this.treeViewDevices.Nodes[nNode].Nodes[intPos].ToolTipText = Properties.Strings.Device;
                                             // Add symbol
-                                            this.treeViewDevices.Nodes[nIndex].Nodes[intPos].ImageIndex = 0;
-                                            this.treeViewDevices.Nodes[nIndex].Nodes[intPos].SelectedImageIndex = 0;
+                                            this.treeViewDevices.Nodes[nNode].Nodes[intPos].ImageIndex = 0;
+                                            this.treeViewDevices.Nodes[nNode].Nodes[intPos].SelectedImageIndex = 0;
                                             eStatus = m_SctlDll.SCTL_GetModuleTypeList(m_DeviceList[intPos], ref m_ModuleList);
                                             if (eStatus == E_SCTL_RET.OK) {
                                                 if (m_ModuleList.Count > 0) {
                                                     int nId = 0;
                                                     for (nId = 0; nId < m_ModuleList.Count; nId++)  {
                                                         logMessage(eErrorType.INF, string.Format(Properties.Strings.SupportedModule, m_ModuleList[nId]));
-                                                        this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Nodes.Add(m_ModuleList[nId]);
-                                                        this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Nodes[nId].Name = m_ModuleList[nId];
-                                                        this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Nodes[nId].ToolTipText = Properties.Strings.Module;
+                                                        this.treeViewDevices.Nodes[nNode].Nodes[intPos].Nodes.Add(m_ModuleList[nId]);
+                                                        this.treeViewDevices.Nodes[nNode].Nodes[intPos].Nodes[nId].Name = m_ModuleList[nId];
+                                                        this.treeViewDevices.Nodes[nNode].Nodes[intPos].Nodes[nId].ToolTipText = Properties.Strings.Module;
                                                         // Add symbol
-                                                        this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Nodes[nId].ImageIndex = 0;
-                                                        this.treeViewDevices.Nodes[nIndex].Nodes[intPos].Nodes[nId].SelectedImageIndex = 0;
+                                                        this.treeViewDevices.Nodes[nNode].Nodes[intPos].Nodes[nId].ImageIndex = 0;
+                                                        this.treeViewDevices.Nodes[nNode].Nodes[intPos].Nodes[nId].SelectedImageIndex = 0;
                                                     }
                                                     bSuccess = true;
                                                 }
@@ -825,10 +828,14 @@ namespace SCTLParamViewDll
                 return;
             }
 
-            Properties.Settings.Default.GUI_FormSize = this.Size;
-            Properties.Settings.Default.GUI_State = this.WindowState;
-            Properties.Settings.Default.GUI_LocationX = this.Location.X;
-            Properties.Settings.Default.GUI_LocationY = this.Location.Y;
+            // A minimized window has no place to come back to: its last saved one stays
+            if (this.WindowState != FormWindowState.Minimized)
+            {
+                Properties.Settings.Default.GUI_FormSize = this.Size;
+                Properties.Settings.Default.GUI_State = this.WindowState;
+                Properties.Settings.Default.GUI_LocationX = this.Location.X;
+                Properties.Settings.Default.GUI_LocationY = this.Location.Y;
+            }
             Properties.Settings.Default.GUI_SplitterDistanceMain = this.MainSplitter.SplitterDistance;
             Properties.Settings.Default.GUI_SplitterDistanceVertical = this.mainSplitterVertical.SplitterDistance;
             if (!splitContainerParam.Panel2Collapsed)
@@ -1039,8 +1046,10 @@ namespace SCTLParamViewDll
                             if (eResult == DialogResult.Yes)
                             {
                                 saveProject_Click(sender, e);
+                                // A cancelled or failed save leaves the flags set and the project open
+                                bClosed = !(m_bProjectModified || m_bParameterModified);
                                 // The flags are reset in close
-                                closeActiveProject();
+                                if (bClosed) closeActiveProject();
                             }
                             else
                             {
@@ -1050,8 +1059,10 @@ namespace SCTLParamViewDll
                         else
                         {
                             saveProject_Click(sender, e);
+                            // A cancelled or failed save leaves the flags set and the project open
+                            bClosed = !(m_bProjectModified || m_bParameterModified);
                             // The flags are reset in close
-                            closeActiveProject();
+                            if (bClosed) closeActiveProject();
                         }
                     }
                     else if (eResult == DialogResult.Cancel)
@@ -1503,7 +1514,7 @@ namespace SCTLParamViewDll
                         {
                             logMessage(eErrorType.ERR, string.Format(Properties.Strings.WritingProjectFileFailed, m_strSaveProjFileName));
                             // SCTL dll failed to save the project, refresh the save file name as well
-                            m_strSaveProjFileName = "";
+                            m_strSaveProjFileName = m_strUnsavedFileName;
                         }
                     }
                 }
@@ -2228,7 +2239,7 @@ namespace SCTLParamViewDll
 
         private void ClearControls(Control.ControlCollection tControls)
         {
-            foreach (Control item in tControls)
+            foreach (Control item in tControls.Cast<Control>().ToList())
             {
                 item.Hide();
                 item.Dispose();
@@ -2690,6 +2701,7 @@ namespace SCTLParamViewDll
                     {
                         FormFindParam dlgFind = new FormFindParam((TableLayoutPanel)table);
                         dlgFind.ShowDialog(this);
+                        dlgFind.Dispose();
                     }
                 }
             }
@@ -2701,7 +2713,7 @@ namespace SCTLParamViewDll
 
         private void changeDescriptionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if ((m_strSelectedDevice != "") && (m_strSelectedModule != "") && (m_tModuleDesc != null))
+            if ((m_strSelectedDevice != "") && (m_strSelectedModule != "") && (m_tModuleDesc != null) && IsProjectValid())
             {
                 string strProject = m_tProject.m_Description;
                 FormNewProject dlgInput = new FormNewProject(m_strSelectedDevice, m_tModuleDesc.ModulName, m_tModuleDesc.ModulID, strProject);
@@ -2722,7 +2734,7 @@ namespace SCTLParamViewDll
 
         private void setSerialNumberToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if ((m_strSelectedDevice != "") && (m_strSelectedModule != "") && (m_tModuleDesc != null))
+            if ((m_strSelectedDevice != "") && (m_strSelectedModule != "") && (m_tModuleDesc != null) && IsProjectValid())
             {
                 string strSerial = m_tProject.m_SerialNumber;
                 FormNewProject dlgInput = new FormNewProject(m_strSelectedDevice, m_tModuleDesc.ModulName, m_tModuleDesc.ModulID, strSerial);
@@ -3055,6 +3067,8 @@ namespace SCTLParamViewDll
                         strFileName = dlgOpen.SafeFileName;
                         SCTLParamView.BinaryReader tReader = new SCTLParamView.BinaryReader(m_strOutputPath, m_SctlDll);
                         E_SCTL_RET iStatus = tReader.ImportSafeContainer(strPath, dlgOpen.SafeFileName);
+                        // The library reads and writes in the folder of the file now
+                        m_strOutputPath = tReader.m_strOutputPath;
                         if (iStatus == E_SCTL_RET.OK)
                         {
                             if (tReader.ExtractByteStream(tProject, tModuleDesc, m_IniFile))
@@ -3309,7 +3323,7 @@ namespace SCTLParamViewDll
             if (strHex.Length > 1)
             {
                 if (strHex[0] == '#')
-                    uiValue = Convert.ToUInt32(strHex.Substring(2, strHex.Length - 2), 16);
+                    uiValue = Convert.ToUInt32(strHex.Substring(1, strHex.Length - 1), 16);
                 else if (strHex[0] == '0' && strHex[1] == 'x')
                     uiValue = Convert.ToUInt32(strHex, 16);
                 else
