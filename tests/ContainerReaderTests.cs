@@ -22,17 +22,7 @@ public class ContainerReaderTests
             Shipped.Check(tShipped.Sctl.SCTL_CommitParamValue(tProject, "Stop delay", "-7", ""));
             Shipped.Check(tShipped.Sctl.SCTL_CommitParamValue(tProject, "Axis tag", "X-1", ""));
             Shipped.Check(tShipped.Sctl.SCTL_CommitParamValue(tProject, "Safe speed limit", "12.25", ""));
-            Shipped.Check(tShipped.Sctl.SCTL_GenerateParameterStream(tProject));
-            Shipped.Check(tShipped.Sctl.SCTL_WriteSafeContainer("c.bin", tProject, true));
-            Shipped.Check(tShipped.Sctl.SCTL_PostAppendCheckSum("c.bin", tProject));
-
-            ProjectDataSet tRead = new ProjectDataSet();
-            tShipped.Sctl.SCTL_CreateProject("read", "Drive D1", "Safety Module S1", ref tRead);
-            ModuleDescription tModule = null;
-            tShipped.Sctl.SCTL_GetModuleDescription("Drive D1", "Safety Module S1", ref tModule);
-            SCTLParamView.BinaryReader tReader = new SCTLParamView.BinaryReader(tShipped.Output, tShipped.Sctl);
-            Assert.Equal(E_SCTL_RET.OK, tReader.ImportSafeContainer(Path.Combine(tShipped.Output, "c.bin"), "c.bin"));
-            Assert.True(tReader.ExtractByteStream(tRead, tModule, new IniFile(Path.Combine(tShipped.Config, "SCTL.INI"))));
+            ProjectDataSet tRead = WriteAndReadBack(tShipped, tProject, "Safety Module S1");
 
             Assert.Equal(tProject.m_Parameters.Select(p => p.m_iSelectedValue + "/" + p.m_fSelectedValue + "/" + p.m_sSelectedValue),
                 tRead.m_Parameters.Select(p => p.m_iSelectedValue + "/" + p.m_fSelectedValue + "/" + p.m_sSelectedValue));
@@ -54,21 +44,28 @@ public class ContainerReaderTests
             File.WriteAllText(strDefinitions, File.ReadAllText(strDefinitions).Replace("</Device>",
                 "<Module Name=\"Bits\" ID=\"B1\" MajorVersion=\"1\" MinorVersion=\"0\" ParamGrouping=\"1\"><Group Name=\"01_Bits\" Desc=\"Bits\" Visible=\"1\">" + strParams + "</Group></Module></Device>"));
             Shipped.Check(tShipped.Sctl.SCTL_Initialize(tShipped.Config, tShipped.Output, true));
-            ProjectDataSet tProject = null, tRead = null;
+            ProjectDataSet tProject = null;
             Shipped.Check(tShipped.Sctl.SCTL_CreateProject("bits", "Drive D1", "Bits", ref tProject));
             foreach (string strValue in new[] { "A=21", "B=10", "C=45" })
                 Shipped.Check(tShipped.Sctl.SCTL_CommitParamValue(tProject, strValue.Split('=')[0], strValue.Split('=')[1], ""));
-            Shipped.Check(tShipped.Sctl.SCTL_GenerateParameterStream(tProject));
-            Shipped.Check(tShipped.Sctl.SCTL_WriteSafeContainer("b.bin", tProject, true));
-            Shipped.Check(tShipped.Sctl.SCTL_PostAppendCheckSum("b.bin", tProject));
-
-            tShipped.Sctl.SCTL_CreateProject("read", "Drive D1", "Bits", ref tRead);
-            ModuleDescription tModule = null;
-            tShipped.Sctl.SCTL_GetModuleDescription("Drive D1", "Bits", ref tModule);
-            SCTLParamView.BinaryReader tReader = new SCTLParamView.BinaryReader(tShipped.Output, tShipped.Sctl);
-            Assert.Equal(E_SCTL_RET.OK, tReader.ImportSafeContainer(Path.Combine(tShipped.Output, "b.bin"), "b.bin"));
-            Assert.True(tReader.ExtractByteStream(tRead, tModule, new IniFile(Path.Combine(tShipped.Config, "SCTL.INI"))));
-            Assert.Equal(new[] { 21, 10, 45 }, tRead.m_Parameters.Select(p => p.m_iSelectedValue));
+            Assert.Equal(new[] { 21, 10, 45 }, WriteAndReadBack(tShipped, tProject, "Bits").m_Parameters.Select(p => p.m_iSelectedValue));
         }
+    }
+
+    /// <summary>The engine writes the project's container c.bin, the user interface's reader reads it into a new project.</summary>
+    private static ProjectDataSet WriteAndReadBack(Shipped tShipped, ProjectDataSet tProject, string strModule)
+    {
+        Shipped.Check(tShipped.Sctl.SCTL_GenerateParameterStream(tProject));
+        Shipped.Check(tShipped.Sctl.SCTL_WriteSafeContainer("c.bin", tProject, true));
+        Shipped.Check(tShipped.Sctl.SCTL_PostAppendCheckSum("c.bin", tProject));
+
+        ProjectDataSet tRead = new ProjectDataSet();
+        tShipped.Sctl.SCTL_CreateProject("read", "Drive D1", strModule, ref tRead);
+        ModuleDescription tModule = null;
+        tShipped.Sctl.SCTL_GetModuleDescription("Drive D1", strModule, ref tModule);
+        SCTLParamView.BinaryReader tReader = new SCTLParamView.BinaryReader(tShipped.Output, tShipped.Sctl);
+        Assert.Equal(E_SCTL_RET.OK, tReader.ImportSafeContainer(Path.Combine(tShipped.Output, "c.bin"), "c.bin"));
+        Assert.True(tReader.ExtractByteStream(tRead, tModule, new IniFile(Path.Combine(tShipped.Config, "SCTL.INI"))));
+        return tRead;
     }
 }
