@@ -85,13 +85,7 @@ public class DownloadUploadTests
             Assert.Equal("Receive file finished.", Status(dlgUpload));
             // A folder that takes no new file: the error is shown and the save dialog stays open
             bool bStillOpen = false;
-            tMain.Answer(f =>
-            {
-                MainWindow.Controls(f).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = "/proc/RECEIVED.bin";
-                MainWindow.Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
-                bStillOpen = f.Visible;
-                f.Close();
-            });
+            tMain.AnswerFile("/proc/RECEIVED.bin", f => { bStillOpen = f.Visible; f.Close(); });
             tMain.Answer("OK");
             ((Button)dlgUpload.Controls.Find("btnSaveReceivedFile", true)[0]).PerformClick();
             Assert.True(bStillOpen);

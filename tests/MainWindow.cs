@@ -66,13 +66,14 @@ public sealed class MainWindow : IDisposable
         Answer(f => { f.Controls.Find("textBoxDescription", true)[0].Text = strText; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); });
     }
 
-    /// <summary>Picks this file in the next file dialog that opens.</summary>
-    public void AnswerFile(string strPath)
+    /// <summary>Picks this file in the next file dialog that opens, then runs tThen on that dialog.</summary>
+    public void AnswerFile(string strPath, Action<Form> tThen = null)
     {
         Answer(f =>
         {
             Controls(f).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = strPath;
             Controls(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            tThen?.Invoke(f);
         });
     }
 

@@ -133,7 +133,6 @@ namespace SCTLParamView
             {
                 ctrl.Hide();
                 ctrl.Dispose();
-                ctrl.Controls.Clear();
             }
 
             tlpParent.Controls.Clear();
