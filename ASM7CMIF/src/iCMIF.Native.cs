@@ -27,22 +27,22 @@ namespace ASM7CMIF
             this.m_pcASM7_Password = null;
             this.m_usLanguageId = 1024;
             this.m_LogicalPort = new LogicalPort[16];
-            for (int index = 0; index < 16; index++)
+            for (int index = 0; index < this.m_LogicalPort.Length; index++)
             {
                 this.m_LogicalPort[index] = new LogicalPort();
             }
         }
 
         /// <summary>
-        /// Returns the lowest port number (1 to 16) that no slot holds, or 65535 when none is free.
-        /// It reserves nothing.
+        /// Returns the lowest port number (1 to 16) that no slot holds, or UInt16.MaxValue when none
+        /// is free. It reserves nothing.
         /// </summary>
         private UInt16 CheckFreePort(bool bUsb)
         {
             for (UInt16 usPortNo = 1; usPortNo <= 16; usPortNo++)
             {
                 bool bUsed = false;
-                for (int index = 0; index < 16; index++)
+                for (int index = 0; index < this.m_LogicalPort.Length; index++)
                 {
                     if (this.m_LogicalPort[index].PortNumber == usPortNo)
                     {
@@ -53,7 +53,7 @@ namespace ASM7CMIF
                 if (!bUsed)
                     return usPortNo;
             }
-            return 65535;
+            return UInt16.MaxValue;
         }
 
         /// <summary>

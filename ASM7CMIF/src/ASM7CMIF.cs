@@ -106,8 +106,7 @@ namespace ASM7CMIF
         /// </summary>
         public void CMIF_GetLastErrorMessage(out string ErrorMessage)
         {
-            // Only CMIF_AssignLogicalPort shown here resets the message, and it sets it to an
-            // empty string.
+            // Only CMIF_AssignLogicalPort resets the message, and it sets it to an empty string.
             ErrorMessage = this.m_strLastErrorMessage;
         }
 
@@ -124,16 +123,16 @@ namespace ASM7CMIF
             // IP, is treated as a network address.
             bUsb = strIpAddress == "";
             UInt16 usPortno = this.CheckFreePort(bUsb);
-            // 65535 is the value from CheckFreePort that means no port is free, so the result
-            // stays CMIF_NO_FREE_PORT.
-            if (usPortno != 65535)
+            // UInt16.MaxValue is the value from CheckFreePort that means no port is free, so the
+            // result stays CMIF_NO_FREE_PORT.
+            if (usPortno != UInt16.MaxValue)
             {
                 if (!bUsb)
                 {
                     // A duplicate check covers only occupied network slots that already hold an
                     // address entry, so USB ports never conflict and a USB request skips the
                     // check.
-                    for (index = 0; index < 16; index++)
+                    for (index = 0; index < this.m_LogicalPort.Length; index++)
                     {
                         // The key is spelled "IPAdress" here and where it is written below; both
                         // must match or duplicates go undetected.
@@ -149,7 +148,7 @@ namespace ASM7CMIF
                 {
                     // A slot is free when its PortNumber is 0, so 0 cannot be used as a real port
                     // number. The first free slot wins, and the loop stops after one assignment.
-                    for (index = 0; index < 16; index++)
+                    for (index = 0; index < this.m_LogicalPort.Length; index++)
                     {
                         if (this.m_LogicalPort[index].PortNumber != 0)
                             continue;
@@ -187,7 +186,7 @@ namespace ASM7CMIF
             // Only the first slot with a matching number is marked, and it is only flagged here;
             // PortNumber and the entries stay until the removal is carried out. Passing 0 matches
             // the first empty slot.
-            for (index = 0; index < 16; index++)
+            for (index = 0; index < this.m_LogicalPort.Length; index++)
             {
                 if (this.m_LogicalPort[index].PortNumber != usPortNo)
                     continue;
@@ -204,7 +203,6 @@ namespace ASM7CMIF
         [return: MarshalAs(UnmanagedType.U1)]
         public bool CMIF_ActivateSelectedLanguage([In] string strLanguage)
         {
-            bool ret = false;
             // Codes are compared exactly, so "en" or " EN" falls through to the final branch.
             if (strLanguage == "EN")
             {
@@ -238,8 +236,7 @@ namespace ASM7CMIF
                 this.m_usLanguageId = 1024;
             }
 
-            ret = (this.m_usLanguageId != 1024);
-            return ret;
+            return this.m_usLanguageId != 1024;
         }
 
         /// <summary>
