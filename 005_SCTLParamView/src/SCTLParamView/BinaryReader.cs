@@ -104,7 +104,7 @@ namespace SCTLParamView
 
                     // An empty buffer from a successful call is treated like a failure and leaves
                     // no container to extract.
-                    if ((eRet == SCTL.E_SCTL_RET.OKAY) && (m_bySafeContainer.Length > 0))
+                    if ((eRet == SCTL.E_SCTL_RET.OK) && (m_bySafeContainer.Length > 0))
                     {
                         Utilities.CLogger.logMessageExt(Utilities.eErrorType.INF, String.Format(Properties.Strings.ReadingBinaryFileX0OfSizeX1ByteDone, strFileName, m_bySafeContainer.Length));
                     }

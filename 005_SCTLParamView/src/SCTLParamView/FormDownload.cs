@@ -1278,7 +1278,7 @@ namespace SCTLParamView
                 richTextBoxBinary.AppendText(m_bySafeContainer.Length.ToString());
 
                 E_SCTL_RET eRetVal = m_SctlDll.SCTL_GetSafeContainerInfo(m_bySafeContainer, ref iSetNo, ref iNoOfParams, ref strUsername, ref strDevice, ref strSerialNo, ref strUUID);
-                if (E_SCTL_RET.SCTL_OK == eRetVal)
+                if (E_SCTL_RET.OK == eRetVal)
                 {
                     richTextBoxBinary.AppendText("\n");
                     richTextBoxBinary.AppendText(Strings.zFileDataSetNo);
@@ -1332,7 +1332,7 @@ namespace SCTLParamView
                     eRetVal = m_SctlDll.SCTL_ReadSafeContainer(m_strBinaryFileName, ref m_bySafeContainer);
                     // Files of four bytes or less are rejected, because the last four bytes are
                     // taken as the checksum.
-                    if ((eRetVal == E_SCTL_RET.SCTL_OK) && (m_bySafeContainer.Length > 4))
+                    if ((eRetVal == E_SCTL_RET.OK) && (m_bySafeContainer.Length > 4))
                     {
                         CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, m_strBinaryFileName, m_bySafeContainer.Length));
 
@@ -1354,7 +1354,7 @@ namespace SCTLParamView
                         // device still ends with them.
                         Array.Resize(ref m_bySafeContainer, m_bySafeContainer.Length - 4);
                         eRetVal = m_SctlDll.SCTL_PostCalculateChecksum(m_bySafeContainer, m_uiProjectCRC, out oExpectedCRC);
-                        if (eRetVal != E_SCTL_RET.SCTL_OK)
+                        if (eRetVal != E_SCTL_RET.OK)
                         {
                             string strMessage = string.Format(Strings.PostChecksumCalculationFailed, eRetVal);
                             System.Windows.Forms.MessageBox.Show(this, strMessage, Strings.FileDownload, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);

@@ -601,7 +601,7 @@ namespace SCTLParamView
 				string strOther;
 				string strSerialNo;
 				string strUuid;
-				if (this.m_SctlDll.SCTL_GetSafeContainerInfo(this.m_bySafeContainer, out ulDataSetNo, out ulNoOfParameters, out strUserName, out strOther, out strSerialNo, out strUuid) == E_SCTL_RET.SCTL_RET_OK)
+				if (this.m_SctlDll.SCTL_GetSafeContainerInfo(this.m_bySafeContainer, out ulDataSetNo, out ulNoOfParameters, out strUserName, out strOther, out strSerialNo, out strUuid) == E_SCTL_RET.OK)
 				{
 					this.richTextBoxBinary.AppendText("\n");
 					this.richTextBoxBinary.AppendText(Strings.zFileDataSetNo);
@@ -651,7 +651,7 @@ namespace SCTLParamView
 					this.m_bySafeContainer = null;
 					E_SCTL_RET eRet = this.m_SctlDll.SCTL_ReadSafeContainer(this.m_strBinaryFileName, out this.m_bySafeContainer);
 					// A container must be longer than its four-byte trailing CRC to be accepted.
-					if (eRet == E_SCTL_RET.SCTL_RET_OK && this.m_bySafeContainer.Length > 4)
+					if (eRet == E_SCTL_RET.OK && this.m_bySafeContainer.Length > 4)
 					{
 						CLogger.logMessageExt(eErrorType.INF, string.Format(Strings.zInfoReadingDone, this.m_strBinaryFileName, this.m_bySafeContainer.Length));
 						int iOffset = this.m_bySafeContainer.Length - 4;

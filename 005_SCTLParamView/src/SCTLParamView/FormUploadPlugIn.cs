@@ -348,7 +348,7 @@ namespace SCTLParamView
 
                 E_SCTL_RET eRet = m_SctlDll.SCTL_GetSafeContainerInfo(m_abyReceivedFile, ref uiVersion, ref uiParamCnt,
                     ref strUser, ref strDeviceSerialNo, ref strSerialNo, ref strUUID);
-                if (eRet == E_SCTL_RET.SCTL_OK)
+                if (eRet == E_SCTL_RET.OK)
                 {
                     richTextBoxBinary.AppendText("\nVersion: " + uiVersion);
                     richTextBoxBinary.AppendText("\nNo. Parameters: " + uiParamCnt);

@@ -41,7 +41,7 @@ namespace SCTL
 		/// <summary>
 		/// Frees the native configurator block and the exchange buffer; safe to call twice.
 		/// </summary>
-		unsafe private void tu()
+		unsafe private void ReleaseNative()
 		{
 			if (m_pSCTL != null)
 			{
@@ -66,7 +66,7 @@ namespace SCTL
 		{
 			if (m_pSCTL == null)
 				return;
-			CMessageBuilder* pErrorMessageBuilder = Module1.nz(m_pSCTL);
+			CMessageBuilder* pErrorMessageBuilder = NativeHelpers.GetMessageBuilder(m_pSCTL);
 			if (pErrorMessageBuilder->m_pszMessage != null)
 			{
 				Marshal.FreeHGlobal((IntPtr)pErrorMessageBuilder->m_pszMessage);

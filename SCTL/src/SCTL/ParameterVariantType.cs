@@ -13,7 +13,7 @@ namespace SCTL
 		/// </summary>
 		unsafe internal void Load(tagListParamItem* native)
 		{
-			this.ParamItemValueText = Module1.ConvertString((SByte*)((IntPtr)native+4));
+			this.ParamItemValueText = NativeHelpers.ConvertString((SByte*)((IntPtr)native+4));
 			this.ParamItemValue = *(Int32*)((IntPtr)native+84);
 		}
 	};
@@ -41,10 +41,10 @@ namespace SCTL
 		/// </summary>
 		unsafe internal void Load(tagListVariant* native)
 		{
-			this.ParamItemValueText = Module1.ConvertString((SByte*)((IntPtr)native + 4));
-			this.VariantUnit = Module1.ConvertString((SByte*)((IntPtr)native + 88));
-			this.VariantType = Module1.ConvertString((SByte*)((IntPtr)native + 168));
-			this.VariantView = Module1.ConvertString((SByte*)((IntPtr)native + 188));
+			this.ParamItemValueText = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 4));
+			this.VariantUnit = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 88));
+			this.VariantType = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 168));
+			this.VariantView = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 188));
 			this.ParamItemValue = *(Int32*)((IntPtr)native + 84);
 			this.VariantDefaultValue = *(Int32*)((IntPtr)native + 208);
 			this.VariantValueMin = *(Int32*)((IntPtr)native + 212);
@@ -83,8 +83,8 @@ namespace SCTL
 
 		unsafe internal void Load(tagListVariantGroup* native)
 		{
-			this.ParamNameRef = Module1.ConvertString((SByte*)native);
-			this.DigitNameRef = Module1.ConvertString((SByte*)((IntPtr)native + 128));
+			this.ParamNameRef = NativeHelpers.ConvertString((SByte*)native);
+			this.DigitNameRef = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 128));
 			// A null list head leaves VariantTypes null, not an empty array.
 			if (*(IntPtr *)((IntPtr)native + 256) != IntPtr.Zero)
 			{

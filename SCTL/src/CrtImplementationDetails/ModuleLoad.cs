@@ -1,7 +1,7 @@
 using System;
 using SCTL;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	[Serializable()]
 	class Exception : System.Exception

@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
-
-using System.Data;
-using System.Data.SqlTypes;
-
-
 using System.IO;
-
 using System.Security.Cryptography;
 
 namespace SCTL
-    {
+{
     public class PasswordGenerator
     {
         private string m_strDictionaryPath;
@@ -37,9 +30,6 @@ namespace SCTL
 
             hsDictionary = new HashSet<string>();
             m_lstDictionary = new List<string>();
-            strWord = null;
-
-            iCounter = 0;
 
             srReader = new StreamReader(m_strDictionaryPath);
 
@@ -76,11 +66,11 @@ namespace SCTL
             string strMD5 = null;
 
             int i;
-            UInt32 uint32_1;
-            UInt16[] rgu16 = null;
+            UInt32 uiWordIndex;
+            UInt16[] rgu16HashWords = null;
 
-            UInt32 uint32_2;
-            UInt32 uint32_3;
+            UInt32 uiIndexMask;
+            UInt32 uiNibble;
 
             if (strName.Length < 5)
             {
@@ -97,47 +87,47 @@ namespace SCTL
             else
             {
                 strMD5 = CalculateMD5Hash(strName);
-                uint32_1 = 0;
+                uiWordIndex = 0;
 
-                rgu16 = new UInt16[8];
-                for (i = 0; i < rgu16.Length; ++i)
+                rgu16HashWords = new UInt16[8];
+                for (i = 0; i < rgu16HashWords.Length; ++i)
                 {
-                    rgu16[i] = Convert.ToUInt16(strMD5.Substring(i * 4, 4), 16);
+                    rgu16HashWords[i] = Convert.ToUInt16(strMD5.Substring(i * 4, 4), 16);
 
                     if (i == 0)
                     {
-                        uint32_1 = rgu16[i];
+                        uiWordIndex = rgu16HashWords[i];
                     }
                     else
                     {
-                        uint32_1 = uint32_1 ^ rgu16[i];
+                        uiWordIndex = uiWordIndex ^ rgu16HashWords[i];
                     }
                 }
 
-                uint32_2 = 0xFFFFF;
-                while (uint32_2 >= m_lstDictionary.Count)
+                uiIndexMask = 0xFFFFF;
+                while (uiIndexMask >= m_lstDictionary.Count)
                 {
-                    uint32_2 = uint32_2 >> 1;
+                    uiIndexMask = uiIndexMask >> 1;
                 }
 
-                uint32_3 = (uint32_2 & 0xF0000);
-                if (uint32_3 > 0)
+                uiNibble = (uiIndexMask & 0xF0000);
+                if (uiNibble > 0)
                 {
-                    uint32_3 = uint32_3 >> 16;
-                    uint32_1 = uint32_1 | (((UInt32)rgu16[7] & uint32_3) << 16);
+                    uiNibble = uiNibble >> 16;
+                    uiWordIndex = uiWordIndex | ((rgu16HashWords[7] & uiNibble) << 16);
                 }
 
-                uint32_1 = uint32_1 & uint32_2;
-                strResult = m_lstDictionary[(int)uint32_1];
+                uiWordIndex = uiWordIndex & uiIndexMask;
+                strResult = m_lstDictionary[(int)uiWordIndex];
                 strResult = Char.ToUpper(strResult[0]) + strResult.Substring(1);       // capitalize the first letter
 
                 if (m_bAddNumber)
                 {
-                    uint32_3 = (UInt32)(0xF000 & rgu16[7]);
+                    uiNibble = (UInt32)(0xF000 & rgu16HashWords[7]);
 
-                    uint32_3 = uint32_3 >> 12;
+                    uiNibble = uiNibble >> 12;
 
-                    strResult += uint32_3.ToString();
+                    strResult += uiNibble.ToString();
                 }
             }
 
@@ -188,7 +178,7 @@ namespace SCTL
                 if (!Success) base.Dispose(true);
             }
         }
-        private void AnyModuleMethod()
+        private void LogConfiguration()
         { vDebug();}
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -198,7 +188,7 @@ namespace SCTL
             {
                 try
                 {
-                    AnyModuleMethod();
+                    LogConfiguration();
                 }
                 finally
                 {

@@ -21,7 +21,7 @@ namespace SCTL
 
 		private void ReleaseAll()
 		{
-			tu();
+			ReleaseNative();
 		}
 
 		/// <summary>
@@ -33,7 +33,6 @@ namespace SCTL
 			System.Text.StringBuilder pHash;
 			System.Security.Cryptography.MD5 Hash = null;
 			byte[] pData = null;
-			pHash = null;
 
 			// Hash the byte array
 			Hash = System.Security.Cryptography.MD5.Create();
@@ -62,26 +61,18 @@ namespace SCTL
 		/// </summary>
 		public virtual E_SCTL_RET SCTL_GetVersionInfo(ref string VersionInfo)
 		{
-			Assembly Assembly = null;
+			// Set version info from the current assembly
+			VersionInfo = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-			// Get current assembly
-			Assembly = Assembly.GetExecutingAssembly();
-
-			// Set version info
-			VersionInfo = Assembly.GetName().Version.ToString();
-
-			// Set return value
-			E_SCTL_RET eRtVal = E_SCTL_RET.SCTL_OK;
-
-			return eRtVal;
+			return E_SCTL_RET.OK;
 		}
 
 		unsafe public void SCTL_GetLastErrorMessage(ref string ErrorMessage)
 		{
 			// The message is read from the native message builder of the configurator, so m_pSCTL
 			// must be valid when this is called.
-			CMessageBuilder* pErrorMessageBuilder = Module1.nz(m_pSCTL);
-			ErrorMessage = Module1.ConvertString(Module1.ny(pErrorMessageBuilder));
+			CMessageBuilder* pErrorMessageBuilder = NativeHelpers.GetMessageBuilder(m_pSCTL);
+			ErrorMessage = NativeHelpers.ConvertString(NativeHelpers.GetMessageText(pErrorMessageBuilder));
 		}
 
 		public void SCTL_DisablePlausibilityCheck()
@@ -96,7 +87,7 @@ namespace SCTL
 
 			if (m_pSCTL != null)
 			{
-				fEps = Module1.oa(m_pSCTL);
+				fEps = NativeHelpers.GetFloatEpsilon(m_pSCTL);
 			}
 
 			return fEps;
@@ -116,7 +107,7 @@ namespace SCTL
 			else
 			{
 				// Release unmanaged resources
-				tu();
+				ReleaseNative();
 			}
 		}
 

@@ -35,26 +35,6 @@ namespace SCTL
 	}
 }
 
-namespace std
-{
-	/// <summary>
-	/// A 28-byte native string value holding its text in place.
-	/// </summary>
-	[StructLayout(LayoutKind.Sequential, Size = 28)]
-	internal struct ax { }
-
-	/// <summary>
-	/// A native sequence: a pointer to its first element, the element count and the element size.
-	/// </summary>
-	[StructLayout(LayoutKind.Sequential)]
-	internal unsafe struct cf
-	{
-		public byte* m_pFirst;
-		public uint m_uiCount;
-		public uint m_uiElementSize;
-	}
-}
-
 namespace Scripting
 {
 	/// <summary>

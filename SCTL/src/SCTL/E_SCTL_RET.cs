@@ -1,14 +1,11 @@
 namespace SCTL
 {
 	/// <summary>
-	/// Result of the engine's functions: 0 means success, under each of the names its callers use.
+	/// Result of the engine's functions: 0 means success.
 	/// </summary>
 	public enum E_SCTL_RET : uint
 	{
 		OK = 0,
-		OKAY = OK,
-		SCTL_OK = OK,
-		SCTL_RET_OK = OK,
 		FAILED = 0xF0000001,
 		E_NOT_INITIALIZED = 0xF0000002,
 		E_INVALID_DEFINITION = 0xF0000003,

@@ -23,10 +23,10 @@ namespace SCTL
 		/// </summary>
 		unsafe internal void Load(tagListDigit* native)
 		{
-			this.DigitName = Module1.ConvertString((SByte*)((IntPtr)native + 4));
-			this.DigitUnit = Module1.ConvertString((SByte*)((IntPtr)native + 132));
-			this.DigitType = Module1.ConvertString((SByte*)((IntPtr)native + 212));
-			this.DigitView = Module1.ConvertString((SByte*)((IntPtr)native + 232));
+			this.DigitName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 4));
+			this.DigitUnit = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 132));
+			this.DigitType = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 212));
+			this.DigitView = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 232));
 			this.ParamDefaultValue = *(Int32*)((IntPtr)native+252);
 			this.ParamValueMin = *(Int32*)((IntPtr)native + 256);
 			this.ParamValueMax = *(Int32*)((IntPtr)native + 260);

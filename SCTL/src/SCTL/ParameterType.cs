@@ -38,10 +38,10 @@ namespace SCTL
 		/// </summary>
 		unsafe internal void Load(tagListParam* native)
 		{
-			this.ParamName = Module1.ConvertString((SByte*)((IntPtr)native + 4));
-			this.ParamUnit = Module1.ConvertString((SByte*)((IntPtr)native + 132));
-			this.ParamType = Module1.ConvertString((SByte*)((IntPtr)native + 214));
-			this.ParamView = Module1.ConvertString((SByte*)((IntPtr)native + 234));
+			this.ParamName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 4));
+			this.ParamUnit = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 132));
+			this.ParamType = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 214));
+			this.ParamView = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 234));
 			// The identifier sits at 212, between the unit string and the type string at 214.
 			this.ParamIdent = *(UInt16*)((IntPtr)native + 212);
 			this.ParamValue = *(Int32*)((IntPtr)native + 1208);
@@ -52,16 +52,16 @@ namespace SCTL
 			this.fParamValueDefault = *(float*)((IntPtr)native + 1260);
 			this.fParamValueMin = *(float*)((IntPtr)native + 1264);
 			this.fParamValueMax = *(float*)((IntPtr)native + 1268);
-			this.sParamValue = Module1.ConvertString((SByte*)((IntPtr)native+254));
-			this.sParamValueDefault = Module1.ConvertString((SByte*)((IntPtr)native+510));
+			this.sParamValue = NativeHelpers.ConvertString((SByte*)((IntPtr)native+254));
+			this.sParamValueDefault = NativeHelpers.ConvertString((SByte*)((IntPtr)native+510));
 			this.ParamBitLength = (UInt32)(*(Int32*)((IntPtr)native + 1308));
 			// Visible, editable and group-visible are single bytes at 1313, 1314 and 1315. Byte
 			// 1312 holds the accepted flag that ProjectParamItem reads.
 			this.ParamVisible = (*(byte*)((IntPtr)native + 1313) != 0);
 			this.ParamEditable = (*(byte*)((IntPtr)native + 1314) != 0);
-			this.ParamCustomInfo = Module1.ConvertString((SByte*)((IntPtr)native + 1046));
-			this.ParamGroupName = Module1.ConvertString((SByte*)((IntPtr)native + 766));
-			this.ParamGroupDesc = Module1.ConvertString((SByte*)((IntPtr)native + 846));
+			this.ParamCustomInfo = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1046));
+			this.ParamGroupName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 766));
+			this.ParamGroupDesc = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 846));
 			this.ParamGroupVisible = (*(byte*)((IntPtr)native + 1315) != 0);
 			// Always reset on load, so only managed edits mark a parameter as modified.
 			this.ParamModified = false;

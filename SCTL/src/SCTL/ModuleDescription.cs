@@ -25,14 +25,14 @@ namespace SCTL
 		/// </summary>
 		unsafe internal void Load(tagListModul* native)
 		{
-			this.ModulName = Module1.ConvertString((SByte*)((IntPtr)native + 4));
-			this.ModulID = Module1.ConvertString((SByte*)((IntPtr)native + 84));
+			this.ModulName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 4));
+			this.ModulID = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 84));
 			// The two versions are adjacent 16-bit values at 116 and 118. The grouping flag at 120
 			// is also 16 bits wide, and any nonzero value means true.
 			this.MajorVersion = *(UInt16*)((IntPtr)native+116);
 			this.MinorVersion = *(UInt16*)((IntPtr)native+118);
 			ParamGrouping = (*(UInt16*)((IntPtr)native+120) != 0);
-			this.IOType = Module1.ConvertString((SByte*)((IntPtr)native + 122));
+			this.IOType = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 122));
 			this.PlcAddress = *(Int32*)((IntPtr)native+188);
 			this.PlcAddressMin = *(Int32*)((IntPtr)native+192);
 			this.PlcAddressMax = *(Int32*)((IntPtr)native+196);

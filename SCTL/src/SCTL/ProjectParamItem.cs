@@ -23,8 +23,8 @@ namespace SCTL
 			this.m_ParamBitLength = (UInt32)(*(Int32*)((IntPtr)native + 1308));
 			this.m_iSelectedValue = *(Int32*)((IntPtr)native + 1208);
 			this.m_fSelectedValue = *(float*)((IntPtr)native + 1256);
-			this.m_sSelectedValue = Module1.ConvertString((SByte*)((IntPtr)native + 254));
-			this.m_sParamFormula = Module1.ConvertString((SByte*)((IntPtr)native + 1126));
+			this.m_sSelectedValue = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 254));
+			this.m_sParamFormula = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1126));
 			this.m_Accepted = (*(byte*)((IntPtr)native + 1312) != 0);
 		}
 

@@ -57,22 +57,21 @@ namespace SCTL
 		{
 			uint i;
 			tagListParam* pParam;
-			bool bRtVal = true;
 
 			// Load datasets
-			this.m_Description = Module1.ConvertString((SByte*)((IntPtr)native + 2));
-			this.m_ProjectFileName = Module1.ConvertString((SByte*)((IntPtr)native + 262));
-			this.m_ParamFileName = Module1.ConvertString((SByte*)((IntPtr)native + 518));
-			this.m_UUID = Module1.ConvertString((SByte*)((IntPtr)native + 774));
-			this.m_UserName = Module1.ConvertString((SByte*)((IntPtr)native + 812));
-			this.m_Password = Module1.ConvertString((SByte*)((IntPtr)native + 828));
-			this.m_SerialNumber = Module1.ConvertString((SByte*)((IntPtr)native + 844));
+			this.m_Description = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 2));
+			this.m_ProjectFileName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 262));
+			this.m_ParamFileName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 518));
+			this.m_UUID = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 774));
+			this.m_UserName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 812));
+			this.m_Password = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 828));
+			this.m_SerialNumber = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 844));
 			// This string starts at an odd offset, 877, so the native record uses packed layout.
-			this.m_Manufacturer = Module1.ConvertString((SByte*)((IntPtr)native + 877));
-			this.m_DeviceName = Module1.ConvertString((SByte*)((IntPtr)native + 1070));
-			this.m_DeviceId = Module1.ConvertString((SByte*)((IntPtr)native + 1150));
-			this.m_ModuleName = Module1.ConvertString((SByte*)((IntPtr)native + 1212));
-			this.m_ModuleId = Module1.ConvertString((SByte*)((IntPtr)native + 1292));
+			this.m_Manufacturer = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 877));
+			this.m_DeviceName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1070));
+			this.m_DeviceId = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1150));
+			this.m_ModuleName = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1212));
+			this.m_ModuleId = NativeHelpers.ConvertString((SByte*)((IntPtr)native + 1292));
 			this.m_BusAddress = *(Int32*)((IntPtr)native + 1352);
 			this.m_ManufacturerAccepted = (*(byte*)((IntPtr)native + 989) != 0);
 			this.m_DeviceAccepted = (*(byte*)((IntPtr)native + 1182) != 0);
@@ -112,7 +111,7 @@ namespace SCTL
 				}
 			}
 
-			return bRtVal; 
+			return true;
 		}
 
 		/// <summary>

@@ -11,13 +11,7 @@ namespace SCTL
 		/// <returns></returns>
 		public static int ShiftRightAndMask(int iValue, int iShift, int iMask)
 		{
-			int iRtVal;
-
-			// Shift right and mask
-			iRtVal = ((iValue >> iShift) & iMask);
-
-			// Return value
-			return iRtVal;
+			return (iValue >> iShift) & iMask;
 		}
 
 		/// <summary>
@@ -29,13 +23,7 @@ namespace SCTL
 		/// <returns></returns>
 		public static int ShiftLeftAndMask(int iValue, int iShift, int iMask)
 		{
-			int iRtVal;
-
-			// Shift left and mask
-			iRtVal = ((iValue << iShift) & iMask);
-
-			// Return value
-			return iRtVal;
+			return (iValue << iShift) & iMask;
 		}
 	};
 }
