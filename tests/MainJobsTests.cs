@@ -332,9 +332,9 @@ public class WindowJobsTests
             tMain.Click("saveLogfileToolStripMenuItem");
             Assert.Equal(strText.Trim(), File.ReadAllText(strFile).Trim());
             tLog.Select(0, tLog.TextLength);
-            tMain.Get<ToolStripMenuItem>("toolStripMenuItem1").PerformClick();
+            tMain.Get<ToolStripMenuItem>("copyLogToolStripMenuItem").PerformClick();
             Assert.Contains("Program started", Clipboard.GetText());
-            tMain.Click("toolStripMenuItem2");
+            tMain.Click("clearLogToolStripMenuItem");
             Assert.Equal("", tLog.Text);
         }
     }

@@ -8,7 +8,7 @@ using SCTL;
 /// </summary>
 public sealed class Shipped : IDisposable
 {
-    public static readonly string ConfigFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "005_SCTLParamView", "config"));
+    public static readonly string ConfigFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "SCTLParamView", "config"));
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "sctl-test-" + Guid.NewGuid().ToString("N"));
     public readonly string Config;
     public readonly string Output;

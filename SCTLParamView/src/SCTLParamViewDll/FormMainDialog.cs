@@ -961,17 +961,17 @@ namespace SCTLParamViewDll
         // Implementation of the communication handling
         //------------------------------------------------------------------
         #region "Event functions and helper for output display"
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void copyLogToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (txtErrorMessages.SelectedRtf.Length > 0) txtErrorMessages.Copy();
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void clearLogToolStripMenuItem_Click(object sender, EventArgs e)
         {
             txtErrorMessages.Clear();
         }
 
-        private void safeLogfileToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saveLogfileToolStripMenuItem_Click(object sender, EventArgs e)
         {
             saveLogFileDialog.InitialDirectory = m_strOutputPath;
             saveLogFileDialog.Title = Properties.Strings.SaveLoggingFile;
@@ -3422,8 +3422,8 @@ namespace SCTLParamViewDll
         private System.Windows.Forms.SplitContainer MainSplitter;
         private System.Windows.Forms.Timer timerMainDlg;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripMessages;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem copyLogToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem clearLogToolStripMenuItem;
         private System.Windows.Forms.OpenFileDialog openProjectFileDialog;
         private System.Windows.Forms.SplitContainer mainSplitterVertical;
         private System.Windows.Forms.TabControl ParamTabCtrl;
@@ -3521,8 +3521,8 @@ namespace SCTLParamViewDll
             this.groupBoxParam = new System.Windows.Forms.FlowLayoutPanel();
             this.txtErrorMessages = new System.Windows.Forms.RichTextBox();
             this.contextMenuStripMessages = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyLogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.clearLogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveLogfileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.timerMainDlg = new System.Windows.Forms.Timer(this.components);
             this.openProjectFileDialog = new System.Windows.Forms.OpenFileDialog();
@@ -3745,32 +3745,32 @@ namespace SCTLParamViewDll
             // contextMenuStripMessages
             // 
             this.contextMenuStripMessages.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
-            this.toolStripMenuItem2,
+            this.copyLogToolStripMenuItem,
+            this.clearLogToolStripMenuItem,
             this.saveLogfileToolStripMenuItem});
             this.contextMenuStripMessages.Name = "contextMenuStripMessages";
             resources.ApplyResources(this.contextMenuStripMessages, "contextMenuStripMessages");
             // 
-            // toolStripMenuItem1
+            // copyLogToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Image = global::SCTLParamView.Properties.Resources.Copy;
-            resources.ApplyResources(this.toolStripMenuItem1, "toolStripMenuItem1");
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.copyLogToolStripMenuItem.Image = global::SCTLParamView.Properties.Resources.Copy;
+            resources.ApplyResources(this.copyLogToolStripMenuItem, "copyLogToolStripMenuItem");
+            this.copyLogToolStripMenuItem.Name = "copyLogToolStripMenuItem";
+            this.copyLogToolStripMenuItem.Click += new System.EventHandler(this.copyLogToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem2
+            // clearLogToolStripMenuItem
             // 
-            this.toolStripMenuItem2.Image = global::SCTLParamView.Properties.Resources.Rubber_icon;
-            resources.ApplyResources(this.toolStripMenuItem2, "toolStripMenuItem2");
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.clearLogToolStripMenuItem.Image = global::SCTLParamView.Properties.Resources.Rubber_icon;
+            resources.ApplyResources(this.clearLogToolStripMenuItem, "clearLogToolStripMenuItem");
+            this.clearLogToolStripMenuItem.Name = "clearLogToolStripMenuItem";
+            this.clearLogToolStripMenuItem.Click += new System.EventHandler(this.clearLogToolStripMenuItem_Click);
             // 
             // saveLogfileToolStripMenuItem
             // 
             this.saveLogfileToolStripMenuItem.Image = global::SCTLParamView.Properties.Resources.document_save_as;
             this.saveLogfileToolStripMenuItem.Name = "saveLogfileToolStripMenuItem";
             resources.ApplyResources(this.saveLogfileToolStripMenuItem, "saveLogfileToolStripMenuItem");
-            this.saveLogfileToolStripMenuItem.Click += new System.EventHandler(this.safeLogfileToolStripMenuItem_Click);
+            this.saveLogfileToolStripMenuItem.Click += new System.EventHandler(this.saveLogfileToolStripMenuItem_Click);
             // 
             // timerMainDlg
             // 
