@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Security.Cryptography;
 
 namespace SCTL
 {
@@ -30,30 +31,24 @@ namespace SCTL
 		protected string SCTL_CalculateMD5Hash(byte[] abData)
 		{
 			int iIndex;
-			System.Text.StringBuilder pHash;
-			System.Security.Cryptography.MD5 Hash = null;
-			byte[] pData = null;
 
 			// Hash the byte array
-			Hash = System.Security.Cryptography.MD5.Create();
-
-			// Calculate
-			pData = Hash.ComputeHash(abData);
+			byte[] abyHash = MD5.Create().ComputeHash(abData);
 
 			// Create a new Stringbuilder to collect the bytes
 			// and create a string.
-			pHash = new System.Text.StringBuilder();
+			StringBuilder sbHash = new StringBuilder();
 
 			// Loop through each byte of the hashed data 
 			// and format each one as a hexadecimal string.
-			for (iIndex = 0; iIndex < pData.Length; iIndex++)
+			for (iIndex = 0; iIndex < abyHash.Length; iIndex++)
 			{
 				// The "x2" format keeps leading zeros, so 0x0A becomes "0a" and not "a".
-				pHash.Append(pData[iIndex].ToString("x2"));
+				sbHash.Append(abyHash[iIndex].ToString("x2"));
 			}
 
 			// Return the hexadecimal string.
-			return pHash.ToString();
+			return sbHash.ToString();
 		}
 
 		/// <summary>
