@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 namespace ASM7CMIF
 {
@@ -65,7 +64,7 @@ namespace ASM7CMIF
         /// <summary>
         /// The map is copied, so later changes to the caller's dictionary do not reach this port.
         /// </summary>
-        public LogicalPort([MarshalAs(UnmanagedType.U1)] bool NewData, UInt16 PortNo, string PortType, Dictionary<string, string> PortList)
+        public LogicalPort(bool NewData, UInt16 PortNo, string PortType, Dictionary<string, string> PortList)
         {
             this.b_NewData = NewData;
             this.b_Remove = false;
@@ -113,7 +112,7 @@ namespace ASM7CMIF
         /// <summary>
         /// Method CMIF_AssignLogicalPort
         /// </summary>
-        public E_CMIF_RET CMIF_AssignLogicalPort([In] string strIpAddress)
+        public E_CMIF_RET CMIF_AssignLogicalPort(string strIpAddress)
         {
             int index;
             bool bUsb;
@@ -200,8 +199,7 @@ namespace ASM7CMIF
         /// <summary>
         /// Method CMIF_ActivateSelectedLanguage
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool CMIF_ActivateSelectedLanguage([In] string strLanguage)
+        public bool CMIF_ActivateSelectedLanguage(string strLanguage)
         {
             // Codes are compared exactly, so "en" or " EN" falls through to the final branch.
             if (strLanguage == "EN")
@@ -244,7 +242,7 @@ namespace ASM7CMIF
         /// might raise; without it, .NET Framework 4.0 does not deliver them to managed handlers.
         /// </summary>
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             // Both paths end in ReleaseNative, since Destroy only forwards to it; native memory is
             // freed on explicit disposal and on finalization alike.
