@@ -12,18 +12,6 @@ namespace SCTLParamView
     /// </summary>
     public class BinaryReader
     {
-        public static class CParamType
-        {
-            // Parameter Types
-            public const string c_strParamTypeBool = "Bool";
-            public const string c_strParamTypeInt = "Int";
-            public const string c_strParamTypeUInt = "UInt";
-            public const string c_strParamTypeReal = "Real";
-            public const string c_strParamTypeString = "String";
-            public const string c_strParamTypeVariant = "Variant";
-            public const string c_strParamTypeDigits = "Digits";
-        }
-
         /// <summary>
         /// One parameter record. The ID and length fields are only filled when the matching INI
         /// switch is set.
